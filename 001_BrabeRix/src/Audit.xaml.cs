@@ -3,7 +3,6 @@ using System.Data;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using Evtaren.ExceptionManagement;
 
 
 namespace BrabeRix

@@ -164,7 +164,7 @@ namespace BrabeRix
         /// </summary>
         public void ShowWindowMessage(MessageWindowTypes objMessageType)
         {
-            if (objMessageType == MessageWindowTypes.generic)
+            if (objMessageType == MessageWindowTypes.SaveTransaction)
             {
                 GsControlUpdated.boolUpdate = false;
                 MessageBox.Show("Transaction saved successfully",
@@ -1780,6 +1780,9 @@ namespace BrabeRix
                         {
                             if (objGridView[intIndex] != null)
                             {
+                                // The grid's place in this call picks the window's header
+                                // check-box Loaded handler (see App.HeaderCheckBox_Loaded).
+                                objGridView[intIndex].Tag = intIndex;
                                 // Layout table choice: a table named exactly stringName serves
                                 // every grid. Otherwise grid i uses stringName + "_" + (i + 1).
                                 // Example: "FSE1005R1V1" gives "FSE1005R1V1_1" for the first grid.

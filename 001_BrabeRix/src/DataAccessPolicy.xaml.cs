@@ -1,7 +1,3 @@
-using GSUserControls.ComboBoxExtension;
-using GSUserControls.DatagridExtension;
-using GSUserControls.DateTimeControlExtension;
-using GSUserControls.DateTimeExtension;
 using GSValidationManager;
 using Evtaren.G8Proxy.Server;
 using Evtaren.UserControls;

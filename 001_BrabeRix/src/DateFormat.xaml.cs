@@ -343,7 +343,7 @@ namespace BrabeRix
             try
             {
                 //Create New Ids
-                objCustomDateFormat = new CustomDateFormat(objCommonFunctions.ServiceSettings());
+                objCustomDateFormat = new CustomDateFormat(objCommonFunctions.ServiceSettings(null));
                 // A sequence ID is requested before validation, so one is drawn from the server
                 // even when the save then stops.
                 string stringGenerate = objCustomDateFormat.GetSequenceID(out stringStatus, out stringResult);

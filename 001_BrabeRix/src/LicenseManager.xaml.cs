@@ -5,6 +5,7 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.Data;
 using System.ComponentModel;
+using Evtaren.G8Proxy.Server;
 
 namespace BrabeRix
 {

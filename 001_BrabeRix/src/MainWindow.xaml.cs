@@ -41,7 +41,7 @@ namespace BrabeRix
 
                 // The security proxy is built from the same connection information that the other
                 // proxies in this window receive.
-                objSecurity = new GSSecurity(objCommonFunctions.StringInfo());
+                objSecurity = new GSSecurity(objCommonFunctions.StringInfo(null));
                 // This throws if "DateFormat" is missing from appSettings. The catch then shows
                 // the error, and the later converter settings in this block are skipped.
                 Evtaren.UserControls.DateTimeValueConverter.stringDateFormat = ConfigurationManager.AppSettings["DateFormat"].ToString();
@@ -2509,7 +2509,7 @@ namespace BrabeRix
             // window from loading.
             try
             {
-                objBusinessOrg = new Evtaren.G8Proxy.Server.BusinessOrganization(objCommonFunctions.StringInfo());
+                objBusinessOrg = new Evtaren.G8Proxy.Server.BusinessOrganization(objCommonFunctions.StringInfo(null));
                 // The user name comes from CommonFunctions.stringUserID, not from the returned
                 // row. The row count only decides whether the label is filled at all.
                 System.Data.DataTable dtbl = objBusinessOrg.Search("N", out stringStatus, out stringResult);
@@ -2519,7 +2519,7 @@ namespace BrabeRix
                       lblUserName.Content = " " + CommonFunctions.stringUserID;
                 }
 
-                Evtaren.G8Proxy.Server.Applications objApplication = new Evtaren.G8Proxy.Server.Applications(objCommonFunctions.StringInfo());
+                Evtaren.G8Proxy.Server.Applications objApplication = new Evtaren.G8Proxy.Server.Applications(objCommonFunctions.StringInfo(null));
                 int intRequestedRowPosition = 0;
                 // Single quotes are doubled so the configured ID stays inside the string literal
                 // of the filter. For example, O'Neil becomes 'O''Neil'. This throws if

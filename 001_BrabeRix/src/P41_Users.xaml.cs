@@ -12,8 +12,6 @@ using System.Windows.Forms;
 using System.Windows.Input;
 using System.Windows.Media;
 using Forms = System.Windows.Forms;
-using GsCommon;
-using GsControls;
 using Evtaren.G8Proxy.Server;
 using Evtaren.UserControls;
 using System.Windows.Interop;

@@ -13,7 +13,7 @@ namespace BrabeRix {
     /// <summary>
     /// Users
     /// </summary>
-    public partial class Users : System.Windows.Window, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector {
+    public partial class Users : System.Windows.Window, System.Windows.Markup.IStyleConnector {
         private void DatagridUser_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e) {
             string stringUserID = "";
             try {

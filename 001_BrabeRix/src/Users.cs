@@ -1,5 +1,4 @@
 using Evtaren.UserControls;
-using BrabeRix.Request_Classes;
 using Microsoft.Win32;
 using System.Windows;
 using System.Windows.Controls;
@@ -184,15 +183,6 @@ namespace BrabeRix
         internal GsButton btnLast;
 
         /// <summary>
-        /// The whole visual tree is built in code, so every field below is non-null once the
-        /// constructor returns.
-        /// </summary>
-        public Users()
-        {
-            this.InitializeComponent();
-        }
-
-        /// <summary>
         /// The root grid has four rows: toolbar (Auto), user detail tabs (star), assignment tabs
         /// (star), and footer (Auto). The two star rows split the leftover height evenly. The
         /// version label and the main pager share footer row 3. The pager stays right-aligned so
@@ -201,6 +191,9 @@ namespace BrabeRix
         private void InitializeComponent()
         {
             windowUsers = this;
+            windowUsers.Tag = "Users";
+            windowUsers.KeyUp += Window_KeyUp;
+            windowUsers.StateChanged += Window_StateChanged;
             windowUsers.Loaded += WindowSecurity_Loaded;
             windowUsers.Closing += WindowSecurity_Closing;
             windowUsers.Closed += WindowSecurity_Closed;

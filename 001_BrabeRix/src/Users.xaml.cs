@@ -18,7 +18,7 @@ namespace BrabeRix
     /// <summary>
     /// Interaction logic for Users.xaml
     /// </summary>
-    public partial class Users : Window, IComponentConnector, IStyleConnector
+    public partial class Users : Window, IStyleConnector
     {
         /// <summary>
         /// CommonFunctions instance creation.
