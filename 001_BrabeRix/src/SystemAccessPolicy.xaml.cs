@@ -73,6 +73,12 @@ namespace BrabeRix
                 // The grid columns are built from this window's Tag, with componentId as the key
                 // column that LoadDatas later uses to reselect rows.
                 objCommonFunctions.AddDataGridColumn(this.Tag.ToString(), new DataGrid[] { datagridSAP }, "componentId", this);
+                // Each check-box column shows its own header template (HeaderAccess ... HeaderRef3), whose
+                // check box carries the Tag that HeaderCheckBox_Loaded switches on.
+                foreach (DataGridColumn objDataGridColumn in datagridSAP.Columns)
+                {
+                    objDataGridColumn.HeaderTemplate = TryFindResource("Header" + objDataGridColumn.Header) as DataTemplate;
+                }
             }
             catch (Exception ex)
             {

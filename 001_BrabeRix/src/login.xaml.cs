@@ -76,7 +76,7 @@ namespace BrabeRix
                 {
 
 
-                    Button btnNewForm = this.Owner.FindName("btnNew") as Button;
+                    Button btnNewForm = this.Owner.FindName("btnEditTerms") as Button;
 
                     GSEncyptionManager.clsDecrypt clsDec = new clsDecrypt();
                     GSSecurity objGSSecurity = new GSSecurity(objCommonFunctions.StringInfo(null));
