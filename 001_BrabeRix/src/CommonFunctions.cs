@@ -2228,6 +2228,7 @@ namespace BrabeRix
                     if (objDataRow.Table.Columns.Contains("verify") && objDataRow["verify"].ToString().Length > 0)
                     {
                         objFrameworkElementFactory.AddHandler(GsTextBox.PreviewLostKeyboardFocusEvent, new KeyboardFocusChangedEventHandler(TextBox_PreviewLostKeyboardFocus));
+                        objFrameworkElementFactory.SetValue(GsTextBox.DBConnectionProperty, true);
                     }
                     // FieldSource turns the cell into a lookup. Double-click goes to the window,
                     // and GsTextBox.Table names the source.

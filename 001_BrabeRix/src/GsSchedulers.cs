@@ -1978,7 +1978,7 @@ namespace BrabeRix
                     // The duplicate check on a scheduler ID runs only for rows marked I, because
                     // existing rows cannot change their key. It looks both on the server (temp is
                     // not null) and among unsaved rows in the table.
-                    if (!boolTemp && objGsTextBox.Tag != null && (objGsTextBox.Tag.ToString() == "id") && ((objDataGridCurrent.SelectedItem as DataRowView).Row["DML_Indicator"].ToString() == "I"))
+                    if (!boolTemp && objGsTextBox.Tag != null && (objGsTextBox.Tag.ToString() == "ID") && ((objDataGridCurrent.SelectedItem as DataRowView).Row["DML_Indicator"].ToString() == "I"))
                     {
                         temp = objSchedulers.GetDescription(objGsTextBox.Text.Trim(), "N", out stringStatus, out stringResult);
                         if (stringStatus == "SUCCESS")
@@ -2005,7 +2005,7 @@ namespace BrabeRix
                         if (stringStatus == "SUCCESS")
                         {
                             if (objCommonFunctions.GetDescription((objDataGridCurrent.SelectedItem as DataRowView).Row,
-                               new string[] { "id", "seqNo" }, new string[] { (objDataGridCurrent.SelectedItem as DataRowView).Row["id"].ToString(), (objGsTextBox).Text.Trim() }) || (temp != null))
+                               new string[] { "SchedulerId", "seqNo" }, new string[] { (objDataGridCurrent.SelectedItem as DataRowView).Row["SchedulerId"].ToString(), (objGsTextBox).Text.Trim() }) || (temp != null))
                             {
                                 objCommonFunctions.ShowInformationMessage("Duplicate " + ((GsTextBox)objGsTextBox).GsFieldName + " not allowed"); ;
                                 (objGsTextBox).SelectAll();

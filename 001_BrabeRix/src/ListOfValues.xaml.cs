@@ -990,7 +990,7 @@ namespace BrabeRix
 
                     if (stringExpression != null && stringExpression.Length == 0)
                     {
-                        stringExpression = stringParentExpression;
+                        stringExpression = stringParentExpression ?? "";
                     }
                     else if (stringParentExpression != null)
                     {

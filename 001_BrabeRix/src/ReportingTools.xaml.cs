@@ -371,7 +371,7 @@ namespace BrabeRix
                         }
                         objDataTableUserSettingStyle.Columns["Visibility"].DefaultValue = "N";
                         objDataTableUserSettingStyle.Columns["DML_Indicator"].DefaultValue = "I";
-                        objCommonFunctions.InsertNew(objDataTableUserSettingStyle, datagridReportingToolColumn);
+                        objCommonFunctions.InsertNew(objDataTableUserSettingStyle, datagridReportingToolColumnStyle);
                     }
                 }
             }
@@ -2851,7 +2851,7 @@ namespace BrabeRix
                         objDataTableUserSettingStyle.AcceptChanges();
                         objCommonFunctions.LoadDatas(datagridReportingToolColumnStyle, objDataTableUserSettingStyle, null, "ColumnName", stringUSIdTemp);
                         objDataTableUserSettingStyle.RowChanged += Datatable_RowChanged;
-                        objCommonFunctions.DataGridControlFocus(datagridReportingToolColumnStyle, "DataType");
+                        objCommonFunctions.DataGridControlFocus(datagridReportingToolColumnStyle, "dataType");
 
                     }
                     else
@@ -3438,7 +3438,7 @@ namespace BrabeRix
                         }
                     }
 
-                    else if ((object)objGsTextBox == (object)txtType || (object)objGsTextBox == (object)txtOutputform || objGsTextBox.Tag.ToString() == "DataType" || objGsTextBox.Tag.ToString() == "FieldType")
+                    else if ((object)objGsTextBox == (object)txtType || (object)objGsTextBox == (object)txtOutputform || objGsTextBox.Tag.ToString() == "dataType" || objGsTextBox.Tag.ToString() == "FieldType")
                     {
                         Evtaren.G8Proxy.Server.Reference objReference = new Evtaren.G8Proxy.Server.Reference(objCommonFunctions.StringInfo(this.Tag.ToString()));
                         // The reference code is the window Tag and the field Tag in upper case.

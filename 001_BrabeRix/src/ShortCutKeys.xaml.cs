@@ -66,6 +66,12 @@ namespace BrabeRix
                 foreach (CommandBinding objCommandBinding in objCommandBindingCol)
                 {
                     objRoutedCommand = (RoutedCommand)objCommandBinding.Command;
+                    // A command with no key gesture, such as Close or the page commands that the
+                    // screens bind, has no shortcut to list.
+                    if (objRoutedCommand.InputGestures.Count == 0)
+                    {
+                        continue;
+                    }
                     objDataRow = objDataTable.NewRow();                    
                     // Four command names get spaced display names; every other name is shown as it
                     // is.
@@ -91,8 +97,7 @@ namespace BrabeRix
                     }
                     // Only the first gesture is listed. Control shows as "Ctrl", no modifier shows
                     // the key alone (F5), and other sets use the enum text, e.g. "Control,
-                    // Shift+S". An empty InputGestures list throws ArgumentOutOfRangeException,
-                    // which the ArgumentException catch handles.
+                    // Shift+S".
                     if (((KeyGesture)(objRoutedCommand.InputGestures[0])).Modifiers == ModifierKeys.Control)
                     {
                         strKeys = "Ctrl";

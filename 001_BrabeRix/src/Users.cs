@@ -378,6 +378,16 @@ namespace BrabeRix
             btnAttach.Click += BtnAttach_Click;
             imgAttachement = new Image();
             imgAttachement_Copy = new Image();
+            // The handlers show and hide the "attached" mark as Children[1] of the button's Grid.
+            btnAttach.Content = new Grid { Children = { imgAttachement, imgAttachement_Copy } };
+            BindColumn(txtID, "userId");
+            BindColumn(txtUserNameDetail, "userName");
+            BindColumn(txtAddress, "address");
+            BindColumn(txtDesignation, "designation");
+            BindColumn(txtMobile, "mobile");
+            BindColumn(txtEmail, "email");
+            BindColumn(txtManager, "manager");
+            BindColumn(txtLanguage, "language");
 
             ArrangeInRows(grdUsers,
                 txtID, txtUserNameDetail, passwordUsers, txtAddress, txtCity, txtDepartment, txtDesignation, txtMobile, txtEmail,
@@ -386,7 +396,7 @@ namespace BrabeRix
                 chkbxBOAppsRequired, chkCustomerRestricted, chkWarehouseRestricted, txtDefaultWar, txtDefaultCus,
                 lblMobile_Copy, lblDefaultCustomer, lblDefaultApp, lblDashboard, txtGender, txtDefaultDashBoard,
                 txtDefaultApplication, txtLanguage, txtColorThemes, chkbxAccountStatus, lblManager, txtManager,
-                lblColorTheme_Copy, lblColorTheme_Copy1, txtPhone_Copy, txtPhone_Copy1, btnAttach, imgAttachement, imgAttachement_Copy);
+                lblColorTheme_Copy, lblColorTheme_Copy1, txtPhone_Copy, txtPhone_Copy1, btnAttach);
             tabitemUsers.Content = grdUsers;
 
             tabitemSummary = CreateTabItem();
@@ -509,6 +519,16 @@ namespace BrabeRix
             dataGrid.KeyUp += DataGrid_KeyUp;
             dataGrid.Sorting += DataGrid_Sorting;
             return dataGrid;
+        }
+
+        /// <summary>
+        /// A detail box shows and edits a column of the selected user (LoadUsersList sets grdUsers.DataContext
+        /// to the users view); its Tag names the column, as the handlers expect ("language", "manager", ...).
+        /// </summary>
+        private static void BindColumn(GsTextBox textBox, string column)
+        {
+            textBox.Tag = column;
+            textBox.SetBinding(TextBox.TextProperty, column);
         }
 
         /// <summary>

@@ -180,7 +180,30 @@ namespace Evtaren.G8Proxy.Server
     {
         public GSTrigger(string[] s) : base(s, "EmailTrigger") { }
         public DataTable ComponentSearch(string filter, string sort, int from, int to, out int total, out string status, out string[] result) => Query("EmailComponent", "", filter, sort, from, to, out total, out status, out result);
-        public bool ComponentSave(DataTable table, out string status, out string[] result) => Store("EmailComponent", table, out status, out result, null);
+
+        /// <summary>
+        /// The client sends no service (the list is searched by it) and the name only when its lookup ran:
+        /// empty ones are taken from the server component with the same ID.
+        /// </summary>
+        public bool ComponentSave(DataTable table, out string status, out string[] result)
+        {
+            DataTable objComponents = table == null ? null : table.Copy();
+            Run(data =>
+            {
+                foreach (DataRow objRow in objComponents == null ? new DataRow[0] : objComponents.Select())
+                {
+                    DataRow objComponent = FindRow(data.Tables["ServerComponents"], "componentId", Text(objRow["ID"]));
+                    if (objComponent != null)
+                    {
+                        SetValues(objRow, "service", Text(objRow["service"]).Length > 0 ? Text(objRow["service"]) : Text(objComponent["serviceId"]),
+                            "Name", Text(objRow["Name"]).Length > 0 ? Text(objRow["Name"]) : Text(objComponent["title"]));
+                    }
+                }
+                return true;
+            }, out status, out result);
+            return Store("EmailComponent", objComponents, out status, out result, null);
+        }
+
         public string GetComponentDescription(string componentId, out string status, out string[] result) => Describe("EmailComponent", "Name", "", out status, out result, "ID", componentId);
         public DataTable Search(string componentId, string filter, string sort, int from, int to, out int total, out string status, out string[] result) => Query(Where("componentId", componentId), filter, sort, from, to, out total, out status, out result);
         public string GetDescription(string componentId, string triggerId, string delmark, out string status, out string[] result) => Describe("triggerName", delmark, out status, out result, "componentId", componentId, "triggerID", triggerId);

@@ -90,9 +90,24 @@ namespace Evtaren.G8Proxy.Server
         public DataTable LoadFunctionsName(string appId, string packageName, out string status, out string[] result) => Run(data => NameList("PROCEDURE_NAME"), out status, out result);
         public DataTable LoadArgumentsName(string appId, string reportId, string ref3, string ref1, out string status, out string[] result) => Run(data => data.Tables["ReportingToolArgument"].Clone(), out status, out result);
 
-        // A report structure is the column list of the store table named in "ref_3.ref_1".
-        public DataTable GenerateDocumentReportStructure(DataTable table, string appId, string reportId, string qualifiedName, out string status, out string[] result) => Run(data => ColumnNames(data, qualifiedName.Split('.').FirstOrDefault(stringName => data.Tables.Contains(stringName))), out status, out result);
-        public DataTable GenerateBIReportStructure(DataTable table, string appId, string reportId, string qualifiedName, out string status, out string[] result) => Run(data => ColumnNames(data, qualifiedName.Split('.').FirstOrDefault(stringName => data.Tables.Contains(stringName))), out status, out result);
+        // A report structure is the result shape of "ref_3.ref_1": the client makes one report column of
+        // each of its columns, so the columns (no rows) of the store table named there are returned.
+        public DataTable GenerateDocumentReportStructure(DataTable table, string appId, string reportId, string qualifiedName, out string status, out string[] result) => Run(data => Structure(data, qualifiedName), out status, out result);
+        public DataTable GenerateBIReportStructure(DataTable table, string appId, string reportId, string qualifiedName, out string status, out string[] result) => Run(data => Structure(data, qualifiedName), out status, out result);
+
+        private static DataTable Structure(DataSet data, string qualifiedName)
+        {
+            string stringName = qualifiedName.Split('.').FirstOrDefault(stringPart => data.Tables.Contains(stringPart));
+            DataTable objStructure = stringName == null ? new DataTable("Structure") : data.Tables[stringName].Clone();
+            foreach (string stringFlag in new string[] { "DML_Indicator", "DML_Flag" })
+            {
+                if (objStructure.Columns.Contains(stringFlag))
+                {
+                    objStructure.Columns.Remove(stringFlag);
+                }
+            }
+            return objStructure;
+        }
 
         internal static DataTable TableNames(DataSet data)
         {

@@ -14,7 +14,25 @@ namespace Evtaren.G8Proxy.Server
 
         public DataTable Search(string delmark, out string status, out string[] result) => SearchAll(delmark, out status, out result);
         public string GetDescription(string id, string delmark, out string status, out string[] result) => Describe("shortDatePattern", delmark, out status, out result, "ID", id);
-        public string GetID(string shortDatePattern, string timePattern, string delmark, out string status, out string[] result) => Describe("ID", delmark, out status, out result, "shortDatePattern", shortDatePattern, "timePattern", timePattern);
+
+        /// <summary>
+        /// The ID of the format with exactly these patterns, or null; the case counts (MM months, mm minutes,
+        /// HH 24-hour, hh 12-hour), so the case-blind Describe is not used here.
+        /// </summary>
+        public string GetID(string shortDatePattern, string timePattern, string delmark, out string status, out string[] result)
+        {
+            return Run(data =>
+            {
+                foreach (DataRow objRow in data.Tables["CustomDateFormat"].Select(string.IsNullOrEmpty(delmark) ? "" : Where("delmark", delmark)))
+                {
+                    if (Text(objRow["shortDatePattern"]) == shortDatePattern && Text(objRow["timePattern"]) == timePattern)
+                    {
+                        return Text(objRow["ID"]);
+                    }
+                }
+                return null;
+            }, out status, out result);
+        }
 
         /// <summary>
         /// The next free numeric ID.
