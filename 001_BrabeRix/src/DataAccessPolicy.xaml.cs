@@ -234,8 +234,9 @@ namespace BrabeRix
         }
 
         /// <summary>
-        /// Loads the application and business unit lists and the user-application list. After that
-        /// the application grid becomes current, matching the list that was loaded.
+        /// Loads the group, application and business unit lists and the user-application list (entering
+        /// the Groups tab loads only the users of the selected group, so its list is loaded here too).
+        /// After that the application grid becomes current, matching the tab that is shown.
         /// </summary>
         private void WindowSecurity_Loaded(object sender, RoutedEventArgs e)
         {
@@ -243,6 +244,7 @@ namespace BrabeRix
             try
             {
                 this.Topmost = false;
+                LoadGroupList();
                 LoadApplicationList();
                 LoadBusinessUnitList();
                 LoadUserApplicationList();

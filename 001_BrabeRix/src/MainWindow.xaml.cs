@@ -1518,8 +1518,10 @@ namespace BrabeRix
         /// </summary>
         private void BtnLog_Click(object sender, RoutedEventArgs e)
         {
-            // This instance is replaced further down whenever no owned login window is found.
-            LogInPage wndLog = new LogInPage();
+            // Created further down when no owned login window is found: a login window built here and
+            // never shown would stay in Application.Windows and keep the process alive once the shown
+            // one is closed.
+            LogInPage wndLog = null;
             try
             {
                 this.Cursor = Cursors.Wait;

@@ -388,6 +388,10 @@ namespace BrabeRix
             BindColumn(txtEmail, "email");
             BindColumn(txtManager, "manager");
             BindColumn(txtLanguage, "language");
+            BindColumn(txtGender, "gender");
+            BindColumn(txtColorThemes, "colorSchema");
+            BindColumn(txtDefaultDashBoard, "defaultDashboard");
+            BindColumn(txtDefaultApplication, "defaultApplication");
 
             ArrangeInRows(grdUsers,
                 txtID, txtUserNameDetail, passwordUsers, txtAddress, txtCity, txtDepartment, txtDesignation, txtMobile, txtEmail,
