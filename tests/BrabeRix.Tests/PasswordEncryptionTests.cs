@@ -21,5 +21,12 @@ namespace BrabeRix.Tests
             Assert.DoesNotContain("s3cret", stored);
             Assert.Equal("s3cret pässword", new clsDecrypt().Decrypt(stored));
         }
+
+        // Users.2 shows a stored password that does not end in "DES" as it is; the decrypt call reads it back alike.
+        [Fact]
+        public void PasswordStoredPlainIsReadBackAsItIs()
+        {
+            Assert.Equal("admin", new clsDecrypt().Decrypt("admin"));
+        }
     }
 }
