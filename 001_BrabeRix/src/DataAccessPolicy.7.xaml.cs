@@ -4,12 +4,9 @@ using System.Windows;
 using System.Windows.Controls;
 using GSEncyptionManager;
 using System.Windows.Forms;
-using BrabeRix.CommonFunctions;
-using Evtaren.Exception_Manager;
 using System.Resources;
 using Evtaren.G8Proxy.Server.Lib;
 using Evtaren.UserControls;
-using GSUserControls;
 
 using MessageBox = System.Windows.MessageBox;
 using Application = System.Windows.Forms.Application;

@@ -51,8 +51,8 @@ namespace BrabeRix
         {
             try
             {
-                // The owner must set Tag before the window loads. A null Tag throws here, the
-                // catch shows the error, and the form keeps its XAML defaults.
+                // Tag is set in the XAML. A null Tag would throw here, the catch would show the
+                // error, and the form would keep its XAML defaults.
                 Evtaren.G8Proxy.Server.LicenseManager objLicenseManager = new Evtaren.G8Proxy.Server.LicenseManager(objCommonFunctions.StringInfo(this.Tag.ToString()));
                 DataTable objdrsResult = objLicenseManager.Search("N", out stringStatus, out stringResult);              
                 if (objdrsResult.Rows.Count > 0)

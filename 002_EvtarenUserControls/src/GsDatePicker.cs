@@ -387,9 +387,7 @@ namespace Evtaren.UserControls
         }
 
         /// <summary>
-        /// The exact pattern first; then a looser read that still takes the day/month order from
-        /// the pattern (for example "5/3/2020" for "dd/MM/yyyy"). Blank or unreadable text gives
-        /// null.
+        /// Text in the exact pattern gives its date; blank or other text gives null.
         /// </summary>
         private DateTime? ParseText(string stringText)
         {
@@ -399,8 +397,6 @@ namespace Evtaren.UserControls
                 return null;
             string stringPattern = DatePattern(out objDateTimeFormatInfo);
             if (DateTime.TryParseExact(stringText.Trim(), stringPattern, objDateTimeFormatInfo, DateTimeStyles.None, out dateValue))
-                return dateValue;
-            if (DateTime.TryParse(stringText.Trim(), objDateTimeFormatInfo, DateTimeStyles.None, out dateValue))
                 return dateValue;
             return null;
         }
