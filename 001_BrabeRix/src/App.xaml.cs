@@ -3,7 +3,6 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using System.Windows.Media;
 
 namespace BrabeRix
 {
@@ -26,16 +25,12 @@ namespace BrabeRix
         private void HeaderCheckBox_Loaded(object sender, RoutedEventArgs e)
         {
             Window objWindow = Window.GetWindow(sender as DependencyObject);
-            DependencyObject objDataGrid = sender as DependencyObject;
-            while (objDataGrid != null && !(objDataGrid is DataGrid))
-            {
-                objDataGrid = VisualTreeHelper.GetParent(objDataGrid);
-            }
-            if (objWindow != null && objDataGrid != null && ((DataGrid)objDataGrid).Tag is int)
+            DataGrid objDataGrid = new CommonFunctions().FindVisualParent<DataGrid>(sender as UIElement);
+            if (objWindow != null && objDataGrid != null && objDataGrid.Tag is int)
             {
                 MethodInfo objMethodInfo = Enumerable.Range(0, 10)
                     .Select(intIndex => objWindow.GetType().GetMethod("HeaderCheckBox" + (intIndex == 0 ? "" : intIndex.ToString()) + "_Loaded", BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.NonPublic))
-                    .Where(objMethod => objMethod != null).ElementAtOrDefault((int)((DataGrid)objDataGrid).Tag);
+                    .Where(objMethod => objMethod != null).ElementAtOrDefault((int)objDataGrid.Tag);
                 if (objMethodInfo != null)
                 {
                     objMethodInfo.Invoke(objWindow, new object[] { sender, e });

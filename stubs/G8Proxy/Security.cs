@@ -242,7 +242,14 @@ namespace Evtaren.G8Proxy.Server
             return boolChanged ? Success : status;
         }
 
-        public string[] GetSyncStatus(out string status, out string[] result) => Run(data => new string[] { Text(GSSecurity.SyncRow(data)["interfaceStatus"]), Text(GSSecurity.SyncRow(data)["processStatus"]) }, out status, out result);
+        public string[] GetSyncStatus(out string status, out string[] result)
+        {
+            return Run(data =>
+            {
+                DataRow objStatus = GSSecurity.SyncRow(data);
+                return new string[] { Text(objStatus["interfaceStatus"]), Text(objStatus["processStatus"]) };
+            }, out status, out result);
+        }
 
         public void UpdateSyncStatus(string interfaceStatus, string processStatus, out string status, out string[] result)
         {
