@@ -141,7 +141,7 @@ namespace BrabeRix
                     // Focusing Save commits the pending edit. The prompt runs only when that focus
                     // succeeds and there are unsaved changes, and its result decides whether the
                     // window stays open.
-                    if (btnSave.Focus() && boolSave)
+                    if (!boolSearch && btnSave.Focus() && boolSave)
                     {
                        
                         e.Cancel = SaveConfirmation();
@@ -891,11 +891,11 @@ namespace BrabeRix
             try
             {
                 Cursor = Cursors.Wait;
-                if (btnSave.Focus() && boolSave)
+                if (!boolSearch && btnSave.Focus() && boolSave)
                 {
                     e.Handled = SaveConfirmation();
                 }
-                if (!e.Handled)
+                if (!boolSearch && !e.Handled)
                 {
                     // The grid's own sort is cancelled with Handled; sorting is kept only as a
                     // column name and order in these fields.

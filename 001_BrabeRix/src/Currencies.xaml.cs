@@ -828,9 +828,9 @@ namespace BrabeRix
             {
                 this.Cursor = Cursors.Wait;
                 // A sort reloads from the server, so pending edits are confirmed first.
-                if (btnSave.Focus() && boolSave == true)
+                if (!boolSearch && btnSave.Focus() && boolSave == true)
                     e.Handled = SaveConfirmation();
-                if (!e.Handled)
+                if (!boolSearch && !e.Handled)
                 {
                     datagridCurrency.Items.SortDescriptions.Clear();
                     // Marking the event handled stops the DataGrid from sorting the current page

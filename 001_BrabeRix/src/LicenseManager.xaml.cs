@@ -58,7 +58,6 @@ namespace BrabeRix
                 if (objdrsResult.Rows.Count > 0)
                 {                                   
                     boolUpdate = true;
-                    lblCurrentStatus.Content = objdrsResult.Rows[0]["status"].ToString();
                     // stringID keeps the licensee name as loaded. Edit in BtnAccept_Click uses it
                     // as the record key, so a renamed licensee is saved against the old name.
                     stringID = txtLicenseTo.Text = objdrsResult.Rows[0]["licenseTo"].ToString();
@@ -78,9 +77,10 @@ namespace BrabeRix
                         imgRight.Visibility = Visibility.Visible;
                     else
                         imgError.Visibility = Visibility.Visible;
-                    // This locks every field and overwrites the status label with "Activated",
-                    // whichever icon was shown above.
+                    // This locks every field and sets the status label to "Activated", so the
+                    // stored status is shown after it.
                     ActivateControls(true);
+                    lblCurrentStatus.Content = objdrsResult.Rows[0]["status"].ToString();
                 }
                 else
                 {
@@ -146,14 +146,19 @@ namespace BrabeRix
                 if (EmptyVerfication())
                 {
                     objLicenseManager = new Evtaren.G8Proxy.Server.LicenseManager(objCommonFunctions.StringInfo(this.Tag.ToString()));
-                    // boolUpdate is set only in WindowDictionary_Loaded when a record exists. With
-                    // no record the licence is created, otherwise the record found by stringID is
-                    // edited.
+                    // boolUpdate is set in WindowDictionary_Loaded when a record exists and here
+                    // once the record is created. With no record the licence is created, otherwise
+                    // the record found by stringID is edited.
                     if (!boolUpdate)
                     { 
                         boolResult = objLicenseManager.CreateNew(txtLicenseTo.Text.Trim().ToString(), (radioLimited.IsChecked == true) ? "Y" : "N", txtBusinessOrg.Text.Trim(), txtUsers.Text.Trim(), txtLicenseKey.Text.Trim(),
                                   "Y", (boolValidKey) ? "Activated" : "Not Activated", objSystemInformation.getCreatedAt(),objSystemInformation.getCreatedBy(),objSystemInformation.getModifiedBy(),objSystemInformation.getModifiedAt(),
                                   out stringStatus, out stringResult);
+                        if (boolResult)
+                        {
+                            boolUpdate = true;
+                            stringID = txtLicenseTo.Text.Trim();
+                        }
                     }
                     else
                     {

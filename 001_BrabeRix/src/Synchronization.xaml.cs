@@ -188,6 +188,8 @@ namespace BrabeRix
 
             try
             {
+                // Each run starts as a success, so an earlier run's failure is not reported again.
+                stringSycStatus = "SUCCESS";
                 // Both proxies, and the GSSecurity proxy below, are configured from the same
                 // service settings key.
                 objApplications = new Applications(objCommonFunctions.ServiceSettings("FSE1601R1V1"));
@@ -206,7 +208,7 @@ namespace BrabeRix
                     objDataTableBusinessUnit = objBusinessUnit.Search("delmark = 'N'", string.Empty, 1, int.MaxValue,
                                                                       out intTableRows, out stringOutResult, out stringResultSet);
                     // With no enabled applications, or no active business units, nothing is
-                    // synchronized and stringSycStatus stays as it is.
+                    // synchronized and stringSycStatus stays "SUCCESS".
                     if (stringOutResult == "SUCCESS")
                     {
                         // According to the application Sync will be doen 

@@ -751,11 +751,11 @@ namespace BrabeRix
             try
             {
                 this.Cursor = Cursors.Wait;
-                if (btnSave.Focus() && boolSave)
+                if (!boolSearch && btnSave.Focus() && boolSave)
                 {
                     e.Handled = SaveConfirmation();
                 }
-                if (!e.Handled)
+                if (!boolSearch && !e.Handled)
                 {
                     datagridTimeZone.Items.SortDescriptions.Clear();
                     e.Handled = true;

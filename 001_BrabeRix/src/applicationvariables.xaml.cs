@@ -427,7 +427,7 @@ namespace BrabeRix
                 {
                     intRecordFrom = intRecordFrom + intMaxRow;
                     intRecordTo = intRecordTo + intMaxRow;
-                    LoadSystemVariables();
+                    LoadApplication();
                 }
             }
             catch (Exception exc)
@@ -456,7 +456,7 @@ namespace BrabeRix
                 {
                     intRecordFrom = intRecordFrom - intMaxRow;
                     intRecordTo = intRecordTo - intMaxRow;
-                    LoadSystemVariables();
+                    LoadApplication();
                 }
             }
             catch (Exception exc)
@@ -483,7 +483,7 @@ namespace BrabeRix
                 {
                     intRecordFrom = 1;
                     intRecordTo = intMaxRow;
-                    LoadSystemVariables();
+                    LoadApplication();
                 }
             }
             catch (Exception exc)
@@ -521,7 +521,7 @@ namespace BrabeRix
                         intRecordFrom = (intTotalRecord / intMaxRow) * intMaxRow + 1;
                         intRecordTo = ((intTotalRecord / intMaxRow) + 1) * intMaxRow;
                     }
-                    LoadSystemVariables();
+                    LoadApplication();
                 }
             }
             catch (Exception exc)
@@ -844,7 +844,7 @@ namespace BrabeRix
                             // size 10 gives rows 21..30.
                             intRecordFrom = ((intpageno - 1) * intMaxRow) + 1;
                             intRecordTo = intRecordFrom + (intMaxRow - 1);
-                            LoadSystemVariables();
+                            LoadApplication();
                         }
                         else
                         {
@@ -1094,7 +1094,7 @@ namespace BrabeRix
                         {
                             stringShortingOrder = " ASC";
                         }
-                        LoadSystemVariables();
+                        LoadApplication();
                     }
                     else
                     {
@@ -1102,7 +1102,7 @@ namespace BrabeRix
                         stringShortingOrder = " ASC";
                         intRecordFrom = 1;
                         intRecordTo = intMaxRow;
-                        LoadSystemVariables();
+                        LoadApplication();
                     }
                 }
             }
@@ -1326,6 +1326,7 @@ namespace BrabeRix
                     // The first application is always selected after a load. LoadSystemVariables
                     // reads the selected row's appId to pick the detail record.
                     datagridApplicationVariables.SelectedIndex = 0;
+                    PageSettings();
                 }
                 else
                 {
@@ -1348,7 +1349,7 @@ namespace BrabeRix
 
         private void LoadSystemVariables()
         {
-            int intCurrentRow = 0;
+            int intCurrentRow = 0, intVariablesTotal;
             try
             {
                 // Detail data depends on the selected application. With no selection, both the
@@ -1364,9 +1365,9 @@ namespace BrabeRix
                     }
                     string stringCode = ((DataRowView)datagridApplicationVariables.SelectedItem).Row["appId"].ToString();
                     // Fetches only rows 1..2 that match the selected appId, with quotes doubled.
-                    // This call also overwrites intTotalRecord, which the application paging code
-                    // shares.
-                    objDataTableSystemVariables = objSystemVariables.Search("id ='" + stringCode.Replace("'", "''") + "'", "", 1, 2, out intTotalRecord, out stringStatus, out stringResult);
+                    // Its count goes to intVariablesTotal, so intTotalRecord stays the applications
+                    // total that the paging code reads.
+                    objDataTableSystemVariables = objSystemVariables.Search("id ='" + stringCode.Replace("'", "''") + "'", "", 1, 2, out intVariablesTotal, out stringStatus, out stringResult);
                     if (stringStatus == "SUCCESS")
                     {
                         objCommonFunctions.LoadData(datagridSystemVariables, objDataTableSystemVariables, objCheckBoxUserHeader, intCurrentRow);
