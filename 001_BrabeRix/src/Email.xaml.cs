@@ -1895,6 +1895,7 @@ namespace BrabeRix
                             grdTriggers.DataContext = System.Windows.Data.CollectionViewSource.GetDefaultView(objDataTableTrigger);
                             objDataTableTrigger.RowChanged += new DataRowChangeEventHandler(Datatable_RowChanged);
                             objCommonFunctions.DataGridControlRetriveFocus(datagridTrigger, objFrameworkElementCurrent);
+                            ReferencePageSettings();
                             if (objDataTableTrigger.Rows.Count == 0)
                             {
                                 objDataTableTrigger.RowChanged -= new DataRowChangeEventHandler(Datatable_RowChanged);

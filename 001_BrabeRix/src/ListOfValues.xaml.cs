@@ -63,8 +63,8 @@ namespace BrabeRix
         string stringCurrencySymbol = "";
         string stringParentExpression;
         /// <summary>
-        /// Filter text built by Find. LoadData prefixes and combines it in place, so it holds the
-        /// final server expression after each load.
+        /// Filter text built by Find. LoadData prefixes and combines a copy of it, so each load
+        /// starts from what Find set.
         /// </summary>
         string stringExpression = "";
         string stringApplicationID = "";
@@ -336,7 +336,7 @@ namespace BrabeRix
                 if ((objCommonFunctions.CheckDoubleClick(e)) || sender == null || e == null)
                 {
                     // An empty list means there is nothing to pick. The code below also expects
-                    // SelectedItem to be set; Find selects row 0 whenever it shows results.
+                    // SelectedItem to be set; LoadData and Find select row 0 when they show rows.
                     if (listviewHelp.Items.Count > 0)
                     {
                         // Kept so that GsControlUpdated.boolUpdate is raised only when the code
@@ -682,6 +682,7 @@ namespace BrabeRix
         /// </summary>      
         private void LoadData()
         {
+            string stringExpression = this.stringExpression;
             DataTable objTableTem = null;
 
             string stringErrorMsg = "";
@@ -1095,6 +1096,7 @@ namespace BrabeRix
                     }
 
                     listviewHelp.ItemsSource = CollectionViewSource.GetDefaultView(objTableTem);
+                    listviewHelp.SelectedIndex = 0;
                     // Page labels and buttons are refreshed only after a successful load, so they
                     // match the list that is shown.
                     PageSettings();

@@ -3379,10 +3379,11 @@ namespace BrabeRix
                     else if (!boolValue && (object)objGsTextBox == (object)txtTableName)
                     {
                         Evtaren.G8Proxy.Server.GSSecurity objGsSecurity = new GSSecurity(objCommonFunctions.StringInfo(this.Tag.ToString()));
+                        int intCount;
                         DataTable objDataTable1 = objGsSecurity.GetRepotingToolsTableNames(txtApplicationID.Text,"AND (object_name = '"+txtTableName.Text.Replace("'", "''")+"')",
-                                             intRecordFrom,
-                                           intRecordTo,
-                                           out intTotalRecord,
+                                             1,
+                                           2,
+                                           out intCount,
                                            out stringStatus,
                                            out stringResult);
                         if (stringStatus == "SUCCESS")

@@ -1195,7 +1195,7 @@ namespace BrabeRix
                             if (sender == this.txtServices && this.stringServiceTemp != this.txtServices.Text.Trim())
                             {
                                 this.txtComponentID.Text = "";
-                                this.txtComponentName.Text = "";
+                                this.txtComponentID.GsDescription = "";
                                 this.txtServicesDesc.GsDescription = "";
                                 this.LoadTechHelpList();
                             }
@@ -1667,7 +1667,7 @@ namespace BrabeRix
                         else if (this.stringServiceTemp != this.txtServices.Text.Trim())
                         {
                             this.txtComponentID.Text = "";
-                            this.txtComponentName.Text = "";
+                            this.txtComponentID.GsDescription = "";
                             this.txtServicesDesc.GsDescription = "";
                             this.LoadTechHelpList();
                         }

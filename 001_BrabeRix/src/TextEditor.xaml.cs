@@ -32,7 +32,8 @@ namespace BrabeRix
         GsTextBox objGsTextBox;
         bool boolMatchCase = false;
         /// <summary>
-        /// Start of the last match in txtEditor.Text; 0 means the next search begins at the top.
+        /// Start of the last match in txtEditor.Text; with no last match it is 0 and the next search
+        /// begins at the top.
         /// </summary>
         int intIndex = 0;
         /// <summary>
@@ -173,7 +174,7 @@ namespace BrabeRix
         }
 
         /// <summary>
-        /// Any change to the search text restarts Find Next from the top.
+        /// Any change to the search text restarts Find Next from the top and drops the last match.
         /// </summary>
         private void TxtFind_TextChanged(object sender, TextChangedEventArgs e)
         {
@@ -188,6 +189,7 @@ namespace BrabeRix
                     CtrlsEnabled(2);
                 }
                 intIndex = 0;
+                intReplaceStartIndex = -1;
             }
             catch (Exception)
             {
@@ -292,10 +294,10 @@ namespace BrabeRix
                     if (intIndex + 1 <= stringEditorText.Length && intIndex != -1)
                     {
                         // Moves past the start of the last match, so a match at 5 makes the next
-                        // search start at 6; 1 is turned back into 0 so that position 0 is
-                        // searched on a fresh start.
+                        // search start at 6; with no last match, 1 is turned back into 0 so that
+                        // position 0 is searched on a fresh start.
                         intIndex += 1;
-                        if (intIndex == 1)
+                        if (intIndex == 1 && intReplaceStartIndex == -1)
                         {
                             intIndex = 0;
                         }
@@ -396,6 +398,7 @@ namespace BrabeRix
                         if (stringReplaceWith.Length == 0)
                         {
                             intIndex = 0;
+                            intReplaceStartIndex = -1;
                         }
                         SearchText(txtFind.Text);
                     }

@@ -239,11 +239,11 @@ namespace BrabeRix
             datagridBUAP = CreateDataGrid();
             txtAppName = new GsTextBox();
             txtAppName.GotFocus += TextBox_GotFocus;
-            txtApplicationBU = new GsTextBox();
+            txtApplicationBU = new GsTextBox { Tag = "Applications" };
             WireLookup(txtApplicationBU, true);
             lblApplication_Copy = new Label();
             lblApplication_Copy3 = new Label();
-            txtDefaultBU = new GsTextBox();
+            txtDefaultBU = new GsTextBox { GsDBConnection = true };
             WireLookup(txtDefaultBU, false);
             tabitemBU.Content = ArrangeInRows(new Grid(), datagridBUAP, txtAppName, txtApplicationBU, lblApplication_Copy, lblApplication_Copy3, txtDefaultBU);
 
@@ -251,12 +251,12 @@ namespace BrabeRix
             datagridCustomer = CreateDataGrid();
             txtAppname = new GsTextBox();
             txtAppname.GotFocus += TextBox_GotFocus;
-            txtApplication = new GsTextBox();
+            txtApplication = new GsTextBox { Tag = "Applications" };
             WireLookup(txtApplication, true);
             lblApplication = new Label();
             txtBUName = new GsTextBox();
             txtBUName.GotFocus += TextBox_GotFocus;
-            txtBU = new GsTextBox();
+            txtBU = new GsTextBox { Tag = "BusinessUnits" };
             WireLookup(txtBU, true);
             lblBU = new Label();
             stkpnlCustomer = new StackPanel { Orientation = Orientation.Horizontal };
@@ -266,7 +266,7 @@ namespace BrabeRix
             btnNext2 = new GsButton();
             btnLast2 = new GsButton();
             ComposePager(stkpnlCustomer, btnFirst2, btnPrevious2, txtPageNo2, btnNext2, btnLast2);
-            txtDefaultCustomer = new GsTextBox();
+            txtDefaultCustomer = new GsTextBox { GsDBConnection = true };
             WireLookup(txtDefaultCustomer, false);
             lblApplication_Copy1 = new Label();
             tabitemCus.Content = ArrangeInRows(new Grid(), datagridCustomer, txtAppname, txtApplication, lblApplication, txtBUName, txtBU, lblBU, stkpnlCustomer, txtDefaultCustomer, lblApplication_Copy1);
@@ -275,12 +275,12 @@ namespace BrabeRix
             datagridWarehouse = CreateDataGrid();
             txtWarAppname = new GsTextBox();
             txtWarAppname.GotFocus += TextBox_GotFocus;
-            txtWarApplication = new GsTextBox();
+            txtWarApplication = new GsTextBox { Tag = "Applications" };
             WireLookup(txtWarApplication, true);
             lblWarApplication = new Label();
             txtWarBUName = new GsTextBox();
             txtWarBUName.GotFocus += TextBox_GotFocus;
-            txtWarBU = new GsTextBox();
+            txtWarBU = new GsTextBox { Tag = "BusinessUnits" };
             WireLookup(txtWarBU, true);
             lblWarBU = new Label();
             stkpnlWarehouse = new StackPanel { Orientation = Orientation.Horizontal };
@@ -290,7 +290,7 @@ namespace BrabeRix
             btnNext3 = new GsButton();
             btnLast3 = new GsButton();
             ComposePager(stkpnlWarehouse, btnFirst3, btnPrevious3, txtPageNo3, btnNext3, btnLast3);
-            txtDefaultWarehouse = new GsTextBox();
+            txtDefaultWarehouse = new GsTextBox { GsDBConnection = true };
             WireLookup(txtDefaultWarehouse, false);
             lblApplication_Copy2 = new Label();
             tabitemWar.Content = ArrangeInRows(new Grid(), datagridWarehouse, txtWarAppname, txtWarApplication, lblWarApplication, txtWarBUName, txtWarBU, lblWarBU, stkpnlWarehouse, txtDefaultWarehouse, lblApplication_Copy2);
@@ -355,20 +355,20 @@ namespace BrabeRix
             lblDefaultCustomer = new Label();
             lblDefaultApp = new Label();
             lblDashboard = new Label();
-            txtGender = new GsTextBox();
+            txtGender = new GsTextBox { GsDBConnection = true };
             WireLookup(txtGender, false);
-            txtDefaultDashBoard = new GsTextBox();
+            txtDefaultDashBoard = new GsTextBox { GsDBConnection = true };
             WireLookup(txtDefaultDashBoard, false);
             txtDefaultApplication = new GsTextBox();
             WireLookup(txtDefaultApplication, false);
-            txtLanguage = new GsTextBox();
+            txtLanguage = new GsTextBox { GsDBConnection = true };
             WireLookup(txtLanguage, false);
-            txtColorThemes = new GsTextBox();
+            txtColorThemes = new GsTextBox { GsDBConnection = true };
             WireLookup(txtColorThemes, false);
             chkbxAccountStatus = new GsCheckBox();
             chkbxAccountStatus.Click += CheckBox1_Click;
             lblManager = new Label();
-            txtManager = new GsTextBox();
+            txtManager = new GsTextBox { GsDBConnection = true };
             WireLookup(txtManager, false);
             lblColorTheme_Copy = new Label();
             lblColorTheme_Copy1 = new Label();
@@ -405,6 +405,7 @@ namespace BrabeRix
 
             tabitemSummary = CreateTabItem();
             datagridUser = CreateDataGrid();
+            datagridUser.IsSynchronizedWithCurrentItem = true;
             datagridUser.MouseLeftButtonUp += DatagridUser_MouseLeftButtonUp;
             tabitemSummary.Content = datagridUser;
 
