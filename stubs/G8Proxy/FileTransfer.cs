@@ -1,5 +1,6 @@
 // Replacement for the application server (not the real one): the licence agreement download, done as a
-// file copy from the configured folder (LicenseAgreementPath, relative to the exe or absolute).
+// file copy from the configured folder (LicenseAgreementPath, relative to the exe or absolute), where the build
+// puts a blank placeholder of the vendor's document (LicenseAgreement\EvtarenLicenseAgreement.pdf).
 using System;
 using System.IO;
 using Evtaren.G8Proxy.Server;

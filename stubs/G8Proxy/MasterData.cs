@@ -133,7 +133,21 @@ namespace Evtaren.G8Proxy.Server
     public class ReportingTool : ProxyBase
     {
         public ReportingTool(string[] s) : base(s, "ReportingTool") { }
-        public DataTable Search(string filter, string sort, int from, int to, out int total, out string status, out string[] result) => Query("", filter, sort, from, to, out total, out status, out result);
+
+        /// <summary>
+        /// The reports with appName taken from Applications by appId, as a server join would.
+        /// </summary>
+        public DataTable Search(string filter, string sort, int from, int to, out int total, out string status, out string[] result)
+        {
+            DataTable objPage = Query("", filter, sort, from, to, out total, out status, out result);
+            foreach (DataRow objRow in objPage == null ? new DataRow[0] : objPage.Select())
+            {
+                objRow["appName"] = Describe("Applications", "appName", "", out status, out result, "appId", Text(objRow["appId"])) ?? "";
+            }
+            objPage?.AcceptChanges();
+            return objPage;
+        }
+
         public bool Save(DataTable table, out string status, out string[] result) => Store(table, out status, out result, null);
     }
 

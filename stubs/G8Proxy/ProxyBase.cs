@@ -3,6 +3,8 @@
 // failure protocol the client reads (status other than "SUCCESS", 6-slot result array).
 using System;
 using System.Data;
+using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace Evtaren.G8Proxy.Server
 {
@@ -134,11 +136,37 @@ namespace Evtaren.G8Proxy.Server
 
         /// <summary>
         /// Rows from..to (1-based, inclusive) of the rows matching filter in sort order; total = all matches.
+        /// The required columns (ServerStore.Required) come back non-nullable with "" as default, so the
+        /// client's "should not be null" checks see them.
         /// </summary>
         internal static DataTable Page(DataTable source, string filter, string sort, int from, int to, out int total)
         {
-            DataRow[] objRows = source.Select(filter ?? "", sort ?? "");
+            // Select takes a LIKE wildcard only at the ends of the pattern: a LIKE with % or _ elsewhere is
+            // matched as SQL LIKE would, by a regular expression into a boolean column of a copy of the table.
+            DataTable objSource = source;
+            string stringFilter = Regex.Replace(filter ?? "", @"(\w+)\s+(NOT\s+)?LIKE\s+'((?:[^']|'')*)'", objLike =>
+            {
+                string stringPattern = objLike.Groups[3].Value.Replace("''", "'");
+                if (stringPattern.Trim('%').IndexOfAny(new char[] { '%', '_' }) < 0)
+                {
+                    return objLike.Value;
+                }
+                objSource = objSource == source ? source.Copy() : objSource;
+                Regex objPattern = new Regex("^" + string.Concat(stringPattern.Select(c => c == '%' ? ".*" : c == '_' ? "." : Regex.Escape(c.ToString()))) + "$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+                DataColumn objMatch = objSource.Columns.Add("Like" + objSource.Columns.Count, typeof(bool));
+                foreach (DataRow objRow in objSource.Rows)
+                {
+                    objRow[objMatch] = objPattern.IsMatch(Text(objRow[objLike.Groups[1].Value]));
+                }
+                return objLike.Groups[2].Value + "[" + objMatch.ColumnName + "]";
+            }, RegexOptions.IgnoreCase);
+            DataRow[] objRows = objSource.Select(stringFilter, sort ?? "");
             DataTable objPage = source.Clone();
+            foreach (string stringColumn in ServerStore.Required(source))
+            {
+                objPage.Columns[stringColumn].AllowDBNull = false;
+                objPage.Columns[stringColumn].DefaultValue = "";
+            }
             for (int i = Math.Max(from, 1) - 1; i < objRows.Length && i < to; i++)
             {
                 objPage.ImportRow(objRows[i]);
@@ -255,8 +283,8 @@ namespace Evtaren.G8Proxy.Server
 
         /// <summary>
         /// Applies the rows marked DML_Indicator I (insert; a stored key refuses it), U (update by the row's
-        /// original key, inserting when none is stored) or D (delete), with the fixed column values given,
-        /// then writes the store. Nothing is kept when a row fails.
+        /// original key, inserting when none is stored; a key changed to another stored key refuses it) or
+        /// D (delete), with the fixed column values given, then writes the store. Nothing is kept when a row fails.
         /// </summary>
         internal bool Store(string table, DataTable changes, out string status, out string[] result, params string[] fixedPairs)
         {
@@ -292,7 +320,7 @@ namespace Evtaren.G8Proxy.Server
                 return;
             }
             DataRow objSame = FindRow(store, KeyPairs(stringKeys, row, DataRowVersion.Current, fixedPairs));
-            if (stringAction == "I" && objSame != null)
+            if (objSame != null && (stringAction == "I" || (objTarget != null && objSame != objTarget)))
             {
                 throw new DuplicateNameException("Record already exists: " + string.Join(", ", KeyPairs(stringKeys, row, DataRowVersion.Current, fixedPairs)));
             }

@@ -5,6 +5,7 @@ using System;
 using System.Configuration;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 
@@ -68,6 +69,15 @@ namespace Evtaren.G8Proxy.Server
             return string.IsNullOrEmpty(stringKeys) ? new string[0] : stringKeys.Split(',');
         }
 
+        /// <summary>
+        /// Columns the client must fill in a table of the store (or a copy of one): its key columns and
+        /// those a grid layout marks MANDATORY.
+        /// </summary>
+        internal static string[] Required(DataTable objTable)
+        {
+            return (objTable.ExtendedProperties["required"] as string ?? "").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+        }
+
         private static DataSet Load()
         {
             DataSet objData = new DataSet("ServerStore");
@@ -96,6 +106,24 @@ namespace Evtaren.G8Proxy.Server
                         }
                     }
                     objTable.ExtendedProperties["key"] = objSeed.ExtendedProperties["key"];
+                }
+                // The columns a grid layout marks MANDATORY are required in the table it is bound to
+                // ("bound table <name>" in its first line), as the key columns are.
+                foreach (DataTable objTable in objData.Tables)
+                {
+                    objTable.ExtendedProperties["required"] = objTable.ExtendedProperties["key"];
+                }
+                foreach (string stringFile in Directory.GetFiles(Path.Combine(SeedFolder, "layouts"), "*.txt"))
+                {
+                    Match objBound = Regex.Match(File.ReadLines(stringFile).First(), @"\bbound table (\w+)");
+                    DataTable objLayout = ReadTableFile(stringFile);
+                    if (objBound.Success && objData.Tables.Contains(objBound.Groups[1].Value) && objLayout.Columns.Contains("FieldType"))
+                    {
+                        foreach (DataRow objRow in objLayout.Select("FieldType = 'MANDATORY'"))
+                        {
+                            objData.Tables[objBound.Groups[1].Value].ExtendedProperties["required"] += "," + objRow["Column_Name"];
+                        }
+                    }
                 }
             }
             objData.AcceptChanges();
