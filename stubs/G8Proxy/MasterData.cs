@@ -140,11 +140,14 @@ namespace Evtaren.G8Proxy.Server
         public DataTable Search(string filter, string sort, int from, int to, out int total, out string status, out string[] result)
         {
             DataTable objPage = Query("", filter, sort, from, to, out total, out status, out result);
-            foreach (DataRow objRow in objPage == null ? new DataRow[0] : objPage.Select())
+            if (objPage != null)
             {
-                objRow["appName"] = Describe("Applications", "appName", "", out status, out result, "appId", Text(objRow["appId"])) ?? "";
+                foreach (DataRow objRow in objPage.Rows)
+                {
+                    objRow["appName"] = Describe("Applications", "appName", "", out status, out result, "appId", Text(objRow["appId"])) ?? "";
+                }
+                objPage.AcceptChanges();
             }
-            objPage?.AcceptChanges();
             return objPage;
         }
 
