@@ -1,6 +1,7 @@
 // Replacement for the application server (not the real one): users and security (GSSecurity), login and
 // server settings (clsServerSettings) and the synchronization calls (clsSyncProcess).
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 
@@ -85,10 +86,28 @@ namespace Evtaren.G8Proxy.Server
 
         public DataTable GetRepotingToolsColumnNames(string appId, string tableName, out string status, out string[] result) => Run(data => ColumnNames(data, tableName), out status, out result);
 
-        // The store holds tables only, no database packages or functions: these lists are empty.
-        public DataTable LoadPackagesName(string appId, string nameFilter, out string status, out string[] result) => Run(data => NameList("OBJECT_NAME"), out status, out result);
-        public DataTable LoadFunctionsName(string appId, string packageName, out string status, out string[] result) => Run(data => NameList("PROCEDURE_NAME"), out status, out result);
-        public DataTable LoadArgumentsName(string appId, string reportId, string ref3, string ref1, out string status, out string[] result) => Run(data => data.Tables["ReportingToolArgument"].Clone(), out status, out result);
+        // The application database's stored packages, functions and arguments are the rows of store table
+        // DatabasePackages: the packages whose name begins with the filter, a package's functions, and the
+        // arguments of ref3.ref1 as new rows of report reportId.
+        public DataTable LoadPackagesName(string appId, string nameFilter, out string status, out string[] result) => Run(data => NameList("OBJECT_NAME", Packages(data, appId, null, null).Where(objRow => Text(objRow["OBJECT_NAME"]).StartsWith(nameFilter ?? "", StringComparison.OrdinalIgnoreCase))), out status, out result);
+        public DataTable LoadFunctionsName(string appId, string packageName, out string status, out string[] result) => Run(data => NameList("PROCEDURE_NAME", Packages(data, appId, packageName ?? "", null)), out status, out result);
+        public DataTable LoadArgumentsName(string appId, string reportId, string ref3, string ref1, out string status, out string[] result) => Run(data => Arguments(data, appId, reportId, ref3, ref1), out status, out result);
+
+        private static DataRow[] Packages(DataSet data, string appId, string packageName, string functionName)
+        {
+            return data.Tables["DatabasePackages"].Select(Where("appId", appId ?? "", "OBJECT_NAME", packageName, "PROCEDURE_NAME", functionName));
+        }
+
+        private static DataTable Arguments(DataSet data, string appId, string reportId, string ref3, string ref1)
+        {
+            DataTable objArguments = data.Tables["ReportingToolArgument"].Clone();
+            foreach (DataRow objRow in Packages(data, appId, ref3 ?? "", ref1 ?? "").Where(objRow => Text(objRow["argumrntId"]).Length > 0))
+            {
+                DataRow objArgument = objArguments.Rows.Add();
+                SetValues(objArgument, "reportId", reportId, "argumrntId", Text(objRow["argumrntId"]), "argumentName", Text(objRow["argumentName"]), "dataType", Text(objRow["dataType"]), "defaultValue", Text(objRow["defaultValue"]), "DML_Indicator", "I");
+            }
+            return objArguments;
+        }
 
         // A report structure is the result shape of "ref_3.ref_1": the client makes one report column of
         // each of its columns, so the columns (no rows) of the store table named there are returned.
@@ -146,10 +165,15 @@ namespace Evtaren.G8Proxy.Server
             return objColumns;
         }
 
-        private static DataTable NameList(string column)
+        private static DataTable NameList(string column, IEnumerable<DataRow> rows)
         {
             DataTable objNames = new DataTable(column);
             objNames.Columns.Add(column);
+            foreach (string stringName in rows.Select(objRow => Text(objRow[column])).Distinct())
+            {
+                objNames.Rows.Add(stringName);
+            }
+            objNames.AcceptChanges();
             return objNames;
         }
 
