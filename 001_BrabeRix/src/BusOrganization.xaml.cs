@@ -153,6 +153,10 @@ namespace BrabeRix
                         e.Cancel = false;
                         
                     }
+                    else if (!boolSearch)
+                    {
+                        e.Cancel = true;
+                    }
                 }
                 else
                 {
