@@ -155,6 +155,10 @@ namespace BrabeRix
                         {
                             e.Cancel = false;
                         }
+                        else
+                        {
+                            e.Cancel = true;
+                        }
                     }
                     else
                     {
@@ -485,6 +489,10 @@ namespace BrabeRix
                 if (btnNext.Focus() && boolSave)
                 {
                     e.Handled = SaveConfirmation();
+                }
+                else if (boolSave)
+                {
+                    e.Handled = true;
                 }
                 // Compares against intTotalRecord + intMaxRow rather than intTotalRecord. With 45
                 // records, to = 40 moves on to 41..60, and to = 60 stops, because 65 > 60 is true
