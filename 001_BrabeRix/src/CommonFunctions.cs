@@ -1180,7 +1180,7 @@ namespace BrabeRix
                 {
                     // Builds "col = 'value' AND " pairs by position, so stringColumnValues must
                     // have at least as many entries as stringColumnNames.
-                    stringSearch = stringSearch + stringColumName + " = '" + stringColumnValues[intIndex] + "' AND ";
+                    stringSearch = stringSearch + stringColumName + " = '" + (stringColumnValues[intIndex] ?? "").Replace("'", "''") + "' AND ";
                     intIndex = intIndex + 1;
               }
                 if (stringSearch.Length > 0)
@@ -3439,7 +3439,7 @@ namespace BrabeRix
                 Int32 Value;
                 // LIKE without wildcards acts as equality. The first match's position in Rows
                 // becomes the selected index.
-                DataRow[] objRow = objDataTableSave.Select(stringColumnID + " Like '" + stringValue + "'");
+                DataRow[] objRow = objDataTableSave.Select(stringColumnID + " Like '" + (stringValue ?? "").Replace("'", "''") + "'");
 
 
 
