@@ -408,6 +408,8 @@ namespace BrabeRix
                     // when the box got focus.
                     if (stringLagTemp != txtRegion.Text.Trim())
                     {
+                        intRecordFrom = 1;
+                        intRecordTo = intMaxRow;
                         stringExpression = "regionId = '" + txtRegion.Text.Trim().Replace("'", "''") + "'";
                         LoadCountry();
                     }
@@ -1077,6 +1079,8 @@ namespace BrabeRix
                     ListReferenceLOV(txtRegion);
                     if (stringLagTemp != txtRegion.Text.Trim())
                     {
+                        intRecordFrom = 1;
+                        intRecordTo = intMaxRow;
                         stringExpression = "regionId = '" + txtRegion.Text.Trim().Replace("'", "''") + "'";
                         LoadCountry();
                     }
