@@ -125,11 +125,13 @@ namespace BrabeRix
                     {
                         // Moving focus to the Save button ends the current cell edit and runs the
                         // lost-focus validation. Focus() returns false while validation holds
-                        // focus in the cell, and then closing is not confirmed through this path.
+                        // focus in the cell, and then closing with unsaved edits is cancelled.
                         if (btnSave.Focus() && boolSave)
                             e.Cancel = SaveConfirmation();
                         else if (!boolSave)
                             e.Cancel = false;
+                        else
+                            e.Cancel = true;
                     }
                     else
                         e.Cancel = true;
@@ -333,6 +335,8 @@ namespace BrabeRix
                     // discarded, because the table is about to be cleared.
                     if (btnSearch.Focus() && boolSave)
                         e.Handled = SaveConfirmation();
+                    else if (boolSave)
+                        e.Handled = true;
                     if (!e.Handled)
                     {
                         objDataTableCurrency.Clear();
