@@ -39,6 +39,7 @@ namespace BrabeRix
             // selection stays where it is.
             try
             {
+                int intSelectedIndexOnKeyDown = (sender as DataGrid).SelectedIndex;
                 // Up is only acted on when the selection is below the first row. At index 0 there
                 // is no row above to move to.
                 if (e.Key == Key.Up && ((sender as DataGrid).SelectedIndex > 0))
@@ -78,11 +79,16 @@ namespace BrabeRix
                             // A row with DML_INDICATOR 'U' is a pending update in that table.
                             // Tables that were never loaded are null and are skipped rather than
                             // queried.
-                            if (((((((objDataTableUserGroups != null) && (objDataTableUserGroups.Select("DML_INDICATOR = 'U'").Length > 0)) || ((objDataTableUserApplications != null) && (objDataTableUserApplications.Select("DML_INDICATOR = 'U'").Length > 0))) || ((objDataTableUserBusinessUnit != null) && (objDataTableUserBusinessUnit.Select("DML_INDICATOR = 'U'").Length > 0))) || ((objDataTableUserCustomers != null) && (objDataTableUserCustomers.Select("DML_INDICATOR = 'U'").Length > 0))) || ((objDataTableWarehouse != null) && (objDataTableWarehouse.Select("DML_INDICATOR = 'U'").Length > 0))))
+                            if (((((((objDataTableUserGroups != null) && (objDataTableUserGroups.Select("DML_INDICATOR = 'U'").Length > 0)) || ((objDataTableUserApplications != null) && (objDataTableUserApplications.Select("DML_INDICATOR = 'U'").Length > 0))) || ((objDataTableUserBusinessUnit != null) && (objDataTableUserBusinessUnit.Select("DML_INDICATOR = 'U'").Length > 0))) || ((objDataTableUserCustomers != null) && (objDataTableUserCustomers.Select("DML_INDICATOR = 'U'").Length > 0))) || ((objDataTableUserWarehouse != null) && (objDataTableUserWarehouse.Select("DML_INDICATOR = 'U'").Length > 0))))
                             {
                                 // SaveConfirmation's result becomes e.Handled. True stops the key
                                 // from reaching the grid, so the selection change is cancelled.
                                 e.Handled = SaveConfirmation();
+                                if (e.Handled)
+                                {
+                                    (sender as DataGrid).SelectedIndex = intSelectedIndexOnKeyDown;
+                                    objCommonFunctions.DataGridControlRetriveFocus(sender as DataGrid, objFrameworkElementCurrent);
+                                }
                             }
                         }
                     }
@@ -117,11 +123,16 @@ namespace BrabeRix
                         {
                             if (e.Handled == false && boolSave)
                             {
-                                if (((((((objDataTableUserGroups != null) && (objDataTableUserGroups.Select("DML_INDICATOR = 'U'").Length > 0)) || ((objDataTableUserApplications != null) && (objDataTableUserApplications.Select("DML_INDICATOR = 'U'").Length > 0))) || ((objDataTableUserBusinessUnit != null) && (objDataTableUserBusinessUnit.Select("DML_INDICATOR = 'U'").Length > 0))) || ((objDataTableUserCustomers != null) && (objDataTableUserCustomers.Select("DML_INDICATOR = 'U'").Length > 0))) || ((objDataTableWarehouse != null) && (objDataTableWarehouse.Select("DML_INDICATOR = 'U'").Length > 0))))
+                                if (((((((objDataTableUserGroups != null) && (objDataTableUserGroups.Select("DML_INDICATOR = 'U'").Length > 0)) || ((objDataTableUserApplications != null) && (objDataTableUserApplications.Select("DML_INDICATOR = 'U'").Length > 0))) || ((objDataTableUserBusinessUnit != null) && (objDataTableUserBusinessUnit.Select("DML_INDICATOR = 'U'").Length > 0))) || ((objDataTableUserCustomers != null) && (objDataTableUserCustomers.Select("DML_INDICATOR = 'U'").Length > 0))) || ((objDataTableUserWarehouse != null) && (objDataTableUserWarehouse.Select("DML_INDICATOR = 'U'").Length > 0))))
                                 {
                                     // A true result cancels the downward move and leaves the
                                     // selection on the row being edited.
                                     e.Handled = SaveConfirmation();
+                                    if (e.Handled)
+                                    {
+                                        (sender as DataGrid).SelectedIndex = intSelectedIndexOnKeyDown;
+                                        objCommonFunctions.DataGridControlRetriveFocus(sender as DataGrid, objFrameworkElementCurrent);
+                                    }
                                 }
                             }
                         }
@@ -403,7 +414,7 @@ namespace BrabeRix
                                 // its business unit filter.
                                 txtWarBU.Text = "";
                                 LoadWarehouseList();
-                                LoadWarehouseList();
+                                LoadUserWarehouseList();
                             }
                             else if (sender == txtWarBU && txtWarBU.Text.Trim() != stringWarehouseBU)
                             {
