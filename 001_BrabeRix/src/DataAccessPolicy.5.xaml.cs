@@ -331,13 +331,16 @@ namespace BrabeRix {
                                 foreach (System.Data.DataRow objDataRow in objDataRows) {
                                     if (objDataRow["accessRights"].ToString() == "Enabled") {
                                         if (objDataTable.Select("userId = '" + objDataRow["userId"].ToString() + "' AND bu_id = '" + objDataRow["bu_id"].ToString() + "'").Length == 0) {
-                                            // Changes the grid row itself, not a copy: appId is
+                                            // Works on a copy, not the grid row itself: appId is
                                             // blanked and the audit fields are set before the row
                                             // is imported.
-                                            objDataRow["appId"] = "";
-                                            objCommonFunctions.FillAuditrialInfo(true, objDataRow);
-                                            objDataRow["DML_Indicator"] = "U";
-                                            objDataTable.ImportRow(objDataRow);
+                                            System.Data.DataTable objDataTableCopy = objDataRow.Table.Clone();
+                                            objDataTableCopy.ImportRow(objDataRow);
+                                            System.Data.DataRow objDataRowCopy = objDataTableCopy.Rows[0];
+                                            objDataRowCopy["appId"] = "";
+                                            objCommonFunctions.FillAuditrialInfo(true, objDataRowCopy);
+                                            objDataRowCopy["DML_Indicator"] = "U";
+                                            objDataTable.ImportRow(objDataRowCopy);
                                         }
                                     }
                                     else if (objDataTable.Select("userId = '" + objDataRow["userId"].ToString() + "' AND bu_id = '" + objDataRow["bu_id"].ToString() + "'").Length > 0) {
@@ -499,22 +502,21 @@ namespace BrabeRix {
                     }
                 }
                 else if (objMessageBoxResult == System.Windows.MessageBoxResult.No) {
-                    // These tab indexes run one higher than in SelectLevel, where tab 0 is the
-                    // user groups. Here index 1 rejects the user group table, so each index
-                    // reverts a different table than SelectLevel loads for it.
-                    if (tabUserDAP.SelectedIndex == 1 && objDataTableUserGroups != null) {
+                    // These tab indexes match SelectLevel, where tab 0 is the user groups, so
+                    // each index reverts the table that SelectLevel loads for it.
+                    if (tabUserDAP.SelectedIndex == 0 && objDataTableUserGroups != null) {
                         objDataTableUserGroups.RejectChanges();
                     }
-                    else if (tabUserDAP.SelectedIndex == 2 && objDataTableUserApplications != null) {
+                    else if (tabUserDAP.SelectedIndex == 1 && objDataTableUserApplications != null) {
                         objDataTableUserApplications.RejectChanges();
                     }
-                    else if (tabUserDAP.SelectedIndex == 3 && objDataTableUserBusinessUnit != null) {
+                    else if (tabUserDAP.SelectedIndex == 2 && objDataTableUserBusinessUnit != null) {
                         objDataTableUserBusinessUnit.RejectChanges();
                     }
-                    else if (tabUserDAP.SelectedIndex == 4 && objDataTableUserCustomers != null) {
+                    else if (tabUserDAP.SelectedIndex == 3 && objDataTableUserCustomers != null) {
                         objDataTableUserCustomers.RejectChanges();
                     }
-                    else if (tabUserDAP.SelectedIndex == 5 && objDataTableUserWarehouse != null) {
+                    else if (tabUserDAP.SelectedIndex == 4 && objDataTableUserWarehouse != null) {
                         objDataTableUserWarehouse.RejectChanges();
                     }
                     // After RejectChanges nothing is left to save, so the flag is cleared to stop
