@@ -393,9 +393,10 @@ namespace BrabeRix
                 //Edit Mode
                 else if (objTransactionStatus == TransactionStatus.Edit)
                 {
-                    // Edit passes a newly generated sequence ID, not the ID of the row being
-                    // edited.
-                    boolResult = objCustomDateFormat.Edit(stringGenerate.Trim(), txtShortDateFormat.Text.Trim(), txtTimePattern.Text.Trim(), "", txtTimeSeparator.Text.Trim(), txtAMSymbol.Text.Trim(), txtPMSymbol.Text.Trim(), objSystemInformation.getModifiedBy(), objSystemInformation.getModifiedAt(), out stringStatus, out stringResult);
+                    // Edit passes the ID of the row being edited, looked up from its original
+                    // date and time patterns.
+                    string stringEditID = objCustomDateFormat.GetID(objDataRowData["shortDatePattern"].ToString(), objDataRowData["timePattern"].ToString(), "N", out stringStatus, out stringResult);
+                    boolResult = objCustomDateFormat.Edit(stringEditID.Trim(), txtShortDateFormat.Text.Trim(), txtTimePattern.Text.Trim(), "", txtTimeSeparator.Text.Trim(), txtAMSymbol.Text.Trim(), txtPMSymbol.Text.Trim(), objSystemInformation.getModifiedBy(), objSystemInformation.getModifiedAt(), out stringStatus, out stringResult);
                     if (boolResult)
                     {
                         objCommonFunctions.ShowWindowMessage(MessageWindowTypes.update);
