@@ -1172,6 +1172,9 @@ namespace BrabeRix
                     ListReferenceLOV(txtLanguageID);
                     if (stringLagTemp != txtLanguageID.Text.Trim())
                     {
+                        intRecordFrom = 1;
+                        intRecordTo = intMaxRow;
+                        stringExpression = "";
                         LoadDictionaryList();
                     }
                 }
