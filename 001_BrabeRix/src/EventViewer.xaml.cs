@@ -168,14 +168,13 @@ namespace BrabeRix
                     // not allowed in file names can make the dialog reject it.
                     saveDialog.FileName = dr1.Row["Error"].ToString();
                     saveDialog.Filter = "Text Files|*.txt";
-                    // The empty-name check guards against writing a file called only ".txt".
+                    // The empty-name check guards against writing a file with no name.
                     if (saveDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK && (saveDialog.FileName != ""))
                     {
-                        // SaveFileDialog returns the name with whatever the user typed, so
-                        // appending ".txt" here can produce "name.txt.txt" when the chosen name
-                        // already ends in .txt; File.CreateText overwrites an existing file of
-                        // that final name.
-                        using (StreamWriter output = File.CreateText(saveDialog.FileName + ".txt"))
+                        // SaveFileDialog returns the full chosen name, with the filter's .txt
+                        // extension added when needed; File.CreateText overwrites an existing
+                        // file of that name.
+                        using (StreamWriter output = File.CreateText(saveDialog.FileName))
                         {
 
                             output.WriteLine("Error:\t\t{0}", dr1.Row["Error"].ToString());
