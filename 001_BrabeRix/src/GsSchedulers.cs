@@ -1057,10 +1057,10 @@ namespace BrabeRix
                     if (e.OriginalSource is GsCheckBox && objDataGridCurrent.SelectedItem is DataRowView)
                     {
                         DataRow objDataRow = (objDataGridCurrent.SelectedItem as DataRowView).Row;
-                        // The check box is bound to the inverse of delmark: checked means not
-                        // deleted, so the value is set to N; unchecked sets Y. The doubled
+                        // The check box follows delmark: checked means deleted, so the value is
+                        // set to Y; unchecked sets N. The doubled
                         // IsChecked test has the same result as a single test.
-                        objDataRow["delmark"] = ((bool)(e.OriginalSource as GsCheckBox).IsChecked && (bool)(e.OriginalSource as GsCheckBox).IsChecked) ? "N" : "Y";
+                        objDataRow["delmark"] = ((bool)(e.OriginalSource as GsCheckBox).IsChecked && (bool)(e.OriginalSource as GsCheckBox).IsChecked) ? "Y" : "N";
                         // The update flag is raised before SetDMLIndicator so that the click
                         // counts as a user edit and boolSave is set.
                         GsControlUpdated.boolUpdate = true;
