@@ -1319,7 +1319,8 @@ namespace BrabeRix
                     objDataTableImpersonative.RowChanged -= new DataRowChangeEventHandler(Datatable_RowChanged);
                     // Keeps the selected row's userId so the reloaded grid can select the same row
                     // again.
-                    stringDataGridCurrentRow = ((DataRowView)(datagridImpersonative.SelectedItem)).Row["userId"].ToString();
+                    if (datagridImpersonative.SelectedItem is DataRowView)
+                        stringDataGridCurrentRow = ((DataRowView)(datagridImpersonative.SelectedItem)).Row["userId"].ToString();
                     objDataTableImpersonative = null;
                 }
 
@@ -1335,12 +1336,15 @@ namespace BrabeRix
                     // during loading are not marked as user changes.
                     objDataTableImpersonative.RowChanged += new DataRowChangeEventHandler(Datatable_RowChanged);
 
-                    //Set first record to the form
-                    txtImpersonationID.Text = objDataTableImpersonative.Rows[0]["userId"].ToString();
+                    if (objDataTableImpersonative.Rows.Count > 0)
+                    {
+                        //Set first record to the form
+                        txtImpersonationID.Text = objDataTableImpersonative.Rows[0]["userId"].ToString();
 
-                    //Decrypt the ecrypted password from server and fill to form user information
-                    GSEncyptionManager.clsDecrypt objceaser = new GSEncyptionManager.clsDecrypt();
-                    passwordUser.Password = (objceaser.Decrypt(objDataTableImpersonative.Rows[0]["password"].ToString()));
+                        //Decrypt the ecrypted password from server and fill to form user information
+                        GSEncyptionManager.clsDecrypt objceaser = new GSEncyptionManager.clsDecrypt();
+                        passwordUser.Password = (objceaser.Decrypt(objDataTableImpersonative.Rows[0]["password"].ToString()));
+                    }
 
                     //event is not handled
                     boolSave = false;
