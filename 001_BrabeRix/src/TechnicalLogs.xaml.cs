@@ -1244,7 +1244,19 @@ namespace BrabeRix
                 // Any unsaved edits are offered for saving before the new id can take effect.
                 if (this.boolSave)
                 {
+                    // The old id is shown while saving, so the pending rows are stored under it.
+                    string stringComponentNew = txtComponentID.Text;
+                    int intCaretIndex = txtComponentID.CaretIndex;
+                    txtComponentID.TextChanged -= new TextChangedEventHandler(TxtComponentID_TextChanged);
+                    txtComponentID.Text = this.stringComponentTemp;
                     e.Handled = SaveConfirmation();
+                    if (!e.Handled)
+                    {
+                        txtComponentID.Focus();
+                        txtComponentID.Text = stringComponentNew;
+                        txtComponentID.CaretIndex = intCaretIndex;
+                    }
+                    txtComponentID.TextChanged += new TextChangedEventHandler(TxtComponentID_TextChanged);
                 }
                 // When the user cancels, the old id is put back. The handler is detached during
                 // that reset so it does not fire for its own change and prompt a second time.
@@ -1664,7 +1676,7 @@ namespace BrabeRix
                             this.stringExpression = "";
                             this.LoadTechHelpList();
                         }
-                        else if (this.stringServiceTemp != this.txtServices.Text.Trim())
+                        else if (sender == txtServices && this.stringServiceTemp != this.txtServices.Text.Trim())
                         {
                             this.txtComponentID.Text = "";
                             this.txtComponentID.GsDescription = "";
