@@ -314,7 +314,8 @@ namespace BrabeRix
                 {
                     if (stringPassword != passwordUsers.Password && objDataGridCurrent == datagridUser && ((objDataGridCurrent.SelectedItem is DataRowView)))
                     {
-                        (objDataGridCurrent.SelectedItem as DataRowView).Row["password"] = passwordUsers.Password;
+                        objEncrypt = new GSEncryptionManager.EncryptManager(GSEncyptionManager.enumEncryptionAlgorithm.DES, "CHANGEME");
+                        (objDataGridCurrent.SelectedItem as DataRowView).Row["password"] = objEncrypt.Encrypt(passwordUsers.Password.ToString()) + "ivector" + Convert.ToBase64String(objEncrypt.byteIV) + "endDES";
                         GsControlUpdated.boolUpdate = true;
                         SetDMLIndicator((objDataGridCurrent.SelectedItem as DataRowView).Row);
                         boolSave = true;
