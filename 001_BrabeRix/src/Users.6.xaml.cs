@@ -104,18 +104,19 @@ namespace BrabeRix
                                             // session is accepted before it is saved.
                                             if (objDataTable.Select("userId = '" + row["userId"].ToString() + "' AND bu_id = '" + row["bu_id"].ToString() + "'").Length == 0)
                                             {
-                                                // The application id is cleared on the grid row
-                                                // itself before import. This happens for BU rows
-                                                // only; customer and warehouse rows keep theirs.
-                                                row["appId"] = "";
+                                                objDataTable.ImportRow(row);
+                                                DataRow rowImported = objDataTable.Rows[objDataTable.Rows.Count - 1];
+
+                                                // The application id is cleared on the imported
+                                                // copy. This happens for BU rows only; customer and
+                                                // warehouse rows keep theirs.
+                                                rowImported["appId"] = "";
 
                                                 // The audit fields and "U" marker are written to the
-                                                // live grid row, not to a copy. The pending row
-                                                // therefore stays flagged for saving even if it was
-                                                // not flagged before.
-                                                objCommonFunctions.FillAuditrialInfo(true, row);
-                                                row["DML_Indicator"] = "U";
-                                                objDataTable.ImportRow(row);
+                                                // imported copy, so the live grid row is left as it
+                                                // was.
+                                                objCommonFunctions.FillAuditrialInfo(true, rowImported);
+                                                rowImported["DML_Indicator"] = "U";
                                             }
                                         }
                                         else
