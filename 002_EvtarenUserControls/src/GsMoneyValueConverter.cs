@@ -97,7 +97,7 @@ namespace Evtaren.UserControls
                     }
 
                     //creating the decimal length based on input 
-                    if (Arr_BindedValue.Length > 1)
+                    if (Arr_BindedValue.Length > 1 && Arr_FormatValue.Length > 1)
                     {
                         // A fraction with no "9" is fixed-width, so "000" always shows 3 decimals
                         // whatever the value holds.
@@ -223,12 +223,13 @@ namespace Evtaren.UserControls
         {
             try
             {
-                // Assigns the shared static, so a ConvertBack call fixes the pattern for every
-                // later Convert of this type.
-                if (strinNumberFormat == "")
-                    strinNumberFormat = "0.000000";
+                // Works on a local copy, so the shared static pattern used by Convert stays as
+                // configured.
+                string parseFormat = strinNumberFormat;
+                if (parseFormat == "")
+                    parseFormat = "0.000000";
                 NumberFormatInfo n = null;
-                if (strinNumberFormat != "")
+                if (parseFormat != "")
                 {
                     n = new NumberFormatInfo();
                     n.NumberDecimalSeparator = stringDecimalSeperator;
@@ -373,7 +374,7 @@ namespace Evtaren.UserControls
                     }
 
                     //creating the decimal length based on input 
-                    if (Arr_BindedValue.Length > 1)
+                    if (Arr_BindedValue.Length > 1 && Arr_FormatValue.Length > 1)
                     {
                         if (!Arr_FormatValue[1].Contains("9"))
                             numberFormat.NumberDecimalDigits = Arr_FormatValue[1].Length;
@@ -480,11 +481,13 @@ namespace Evtaren.UserControls
         {
             try
             {
-                // Assigns the shared static for this converter type only, not the one for money.
-                if (strinNumberFormat == "")
-                    strinNumberFormat = "0.000000";
+                // Works on a local copy, so the shared static pattern used by Convert stays as
+                // configured.
+                string parseFormat = strinNumberFormat;
+                if (parseFormat == "")
+                    parseFormat = "0.000000";
                 NumberFormatInfo n = null;
-                if (strinNumberFormat != "")
+                if (parseFormat != "")
                 {
                     n = new NumberFormatInfo();
                     n.NumberDecimalSeparator = stringDecimalSeperator;
@@ -564,24 +567,24 @@ namespace Evtaren.UserControls
                     if (value is decimal)
                     {
                         decimal fontValue = (decimal)value;
-                        // Returns a decimal, not a double. For 16 this gives 11.
-                        return fontValue - 5;
+                        // Returns a double. For 16 this gives 11.
+                        return (double)(fontValue - 5);
                     }
                     else
                     {
                         if (value is System.DBNull)
                         {
-                            return 12;
+                            return 12.0;
                         }
                         else
                         {
-                            return 12;
+                            return 12.0;
                         }
                     }
                 }
                 else
                 {
-                    return 12;
+                    return 12.0;
                 }
             }
             catch (ArgumentNullException ex)
