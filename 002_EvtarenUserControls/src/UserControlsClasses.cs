@@ -292,7 +292,7 @@ namespace Evtaren.UserControls
                     // count. A mask of only nines shows the value's significant decimals, capped
                     // at the mask length. A mixed mask shows at least as many as it has zeros and
                     // at most its full length.
-                    if (arrValue.Length > 1)
+                    if (arrValue.Length > 1 && arrNumberFormat.Length > 1)
                     {
                         if (!arrNumberFormat[1].Contains("9"))
                             numberFormat.NumberDecimalDigits = arrNumberFormat[1].Length;
@@ -414,12 +414,12 @@ namespace Evtaren.UserControls
         {
             try
             {
-                // An empty mask is replaced by "00.00" in the static field itself. Every later
-                // Convert call on this converter type then applies that mask too.
-                if (strinNumberFormat == "")
-                    strinNumberFormat = "00.00";
+                // Works on a local copy, so the shared mask used by Convert stays as configured.
+                string parseFormat = strinNumberFormat;
+                if (parseFormat == "")
+                    parseFormat = "00.00";
                 NumberFormatInfo numberFormat;
-                if (strinNumberFormat != "")
+                if (parseFormat != "")
                 {
                     numberFormat = new NumberFormatInfo();
                     numberFormat.NumberDecimalSeparator = stringDecimalSeperator;
@@ -561,7 +561,7 @@ namespace Evtaren.UserControls
                     // Decimal count: a zeros-only fraction mask fixes it, a nines-only mask caps
                     // the value's own decimals, and a mixed mask keeps the count between its zero
                     // count and its length.
-                    if (arrValue.Length > 1)
+                    if (arrValue.Length > 1 && arrNumberFormat.Length > 1)
                     {
                         if (!arrNumberFormat[1].Contains("9"))
                             numberFormat.NumberDecimalDigits = arrNumberFormat[1].Length;
@@ -804,7 +804,7 @@ namespace Evtaren.UserControls
                     }
                     // Decimal count follows the fraction mask. Zeros are required digits and nines
                     // are optional ones, bounded by the mask length.
-                    if (arrValue.Length > 1)
+                    if (arrValue.Length > 1 && arrNumberFormat.Length > 1)
                     {
                         if (!arrNumberFormat[1].Contains("9"))
                             numberFormat.NumberDecimalDigits = arrNumberFormat[1].Length;
@@ -1048,7 +1048,7 @@ namespace Evtaren.UserControls
                     }
                     // A fraction mask such as "000000" fixes 6 decimals. A mask of nines shows up
                     // to its length, for example "999999" keeps "1.25" at 2 decimals.
-                    if (arrValue.Length > 1)
+                    if (arrValue.Length > 1 && arrNumberFormat.Length > 1)
                     {
                         if (!arrNumberFormat[1].Contains("9"))
                             numberFormat.NumberDecimalDigits = arrNumberFormat[1].Length;
