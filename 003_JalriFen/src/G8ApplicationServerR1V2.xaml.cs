@@ -92,8 +92,9 @@ namespace JalriFen
                     process.StartInfo.UseShellExecute = false;
                     process.StartInfo.CreateNoWindow = true;
                     process.Start();
-                    process.WaitForExit();
+                    process.BeginErrorReadLine();
                     process.StandardOutput.ReadToEnd();
+                    process.WaitForExit();
                     process.Close();
                     DirectoryInfo infoDirectory = new DirectoryInfo(Environment.CurrentDirectory);
                     FileInfo[] arrayFileInfos = infoDirectory.GetFiles("*.OSD");
@@ -221,7 +222,7 @@ namespace JalriFen
                         boolStatus = true;
                         objDictionary.Add(key: "Framework", value: "true");
                     }
-                    else if (stringApplicationResult.Length > 2 && stringApplicationResult[3] == "Y")
+                    else if (stringApplicationResult.Length > 3 && stringApplicationResult[3] == "Y")
                     {
                         string stringRegistryKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall";
                         using (RegistryKey objRegistryKey = Registry.LocalMachine.OpenSubKey(stringRegistryKey))
@@ -283,7 +284,7 @@ namespace JalriFen
                         objDictionary.Add(key: "IsMSI", value: stringApplicationResult[3]);
                         objDictionary.Add(key: "FrameworkVersion", value: stringApplicationResult[1]);
                     }
-                    if (stringApplicationResult.Length > 2)
+                    if (stringApplicationResult.Length > 4)
                     {
                         if (stringApplicationResult[4] != null)
                         {
@@ -432,8 +433,9 @@ namespace JalriFen
                             objProcess.StartInfo.UseShellExecute = false;
                             objProcess.StartInfo.CreateNoWindow = true;
                             objProcess.Start();
-                            objProcess.WaitForExit();
+                            objProcess.BeginErrorReadLine();
                             objProcess.StandardOutput.ReadToEnd();
+                            objProcess.WaitForExit();
                             objProcess.Close();
                             DirectoryInfo infoDirectory = new DirectoryInfo(Environment.CurrentDirectory);
                             FileInfo[] arrayFileInfos = infoDirectory.GetFiles("*.OSD");
@@ -491,8 +493,9 @@ namespace JalriFen
                         objProcess.StartInfo.UseShellExecute = false;
                         objProcess.StartInfo.CreateNoWindow = true;
                         objProcess.Start();
-                        objProcess.WaitForExit();
+                        objProcess.BeginErrorReadLine();
                         objProcess.StandardOutput.ReadToEnd();
+                        objProcess.WaitForExit();
                         objProcess.Close();
                         DirectoryInfo infoDirectory = new DirectoryInfo(Environment.CurrentDirectory);
                         FileInfo[] arrayFileInfos = infoDirectory.GetFiles("*.OSD");
