@@ -1790,12 +1790,18 @@ namespace BrabeRix
                         }
                         else if (objFrameworkElementCurrent == txtLevel && stringLevelTemp != txtLevel.Text.Trim())
                         {
+                            intRecordFrom = 1;
+                            intRecordTo = intMaxRow;
+                            stringExpression = "";
                             LoadComponentDic();
                         }
                         // This is a separate if, not else-if, so a language change is checked on
                         // its own.
                         if (objFrameworkElementCurrent == txtLanguage && stringLanguageTemp != txtLanguage.Text.Trim())
                         {
+                            intRecordFrom = 1;
+                            intRecordTo = intMaxRow;
+                            stringExpression = "";
                             LoadComponentDic();
                         }
                         btnLOV.IsEnabled = false;

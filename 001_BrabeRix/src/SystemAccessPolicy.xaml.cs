@@ -2260,10 +2260,14 @@ namespace BrabeRix
                         // entry.
                         if (sender == txtServices && stringServiceTemp != txtServices.Text.Trim())
                         {
+                            intRecordFrom = 1; intRecordTo = intMaxRow;
+                            stringExpression = "";
                             LoadSAPList();
                         }
                         else if (sender == txtGroupID && stringGroupTemp != txtGroupID.Text.Trim())
                         {
+                            intRecordFrom = 1; intRecordTo = intMaxRow;
+                            stringExpression = "";
                             LoadSAPList();
                         }
 
