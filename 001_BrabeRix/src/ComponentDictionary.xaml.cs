@@ -188,6 +188,10 @@ namespace BrabeRix
                         {
                             e.Cancel = false;
                         }
+                        else
+                        {
+                            e.Cancel = true;
+                        }
                     }
                     else
                     {

@@ -142,6 +142,10 @@ namespace BrabeRix
                         {
                             e.Cancel = false;
                         }
+                        else
+                        {
+                            e.Cancel = true;
+                        }
                     }
                     else
                     {

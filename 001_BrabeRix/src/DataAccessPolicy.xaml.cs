@@ -287,6 +287,10 @@ namespace BrabeRix
                     {
                         e.Cancel = false;
                     }
+                    else if (!boolSearch)
+                    {
+                        e.Cancel = true;
+                    }
                 }
                 else
                 {

@@ -161,6 +161,10 @@ namespace BrabeRix
                         {
                             e.Cancel = false;
                         }
+                        else
+                        {
+                            e.Cancel = true;
+                        }
                     }
                     else
                     {

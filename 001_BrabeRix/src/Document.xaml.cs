@@ -108,6 +108,10 @@ namespace BrabeRix
                         {
                             e.Cancel = false;
                         }
+                        else
+                        {
+                            e.Cancel = true;
+                        }
                     }
                     else
                     {

@@ -145,6 +145,8 @@ namespace BrabeRix
                             e.Cancel = SaveConfirmation();
                         else if (!boolSave)
                             e.Cancel = false;
+                        else
+                            e.Cancel = true;
                     }
                     else
                         e.Cancel = true;

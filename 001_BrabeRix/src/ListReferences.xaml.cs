@@ -147,6 +147,10 @@ namespace BrabeRix
                             {
                                 e.Cancel = false;
                             }
+                            else
+                            {
+                                e.Cancel = true;
+                            }
                         }
                         else
                         {

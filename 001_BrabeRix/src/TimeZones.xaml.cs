@@ -110,7 +110,7 @@ namespace BrabeRix
                     if (!_isvalid)
                     {
                         // The close continues without a prompt when there is nothing to save. When
-                        // Focus fails with pending changes, e.Cancel is left as it was.
+                        // Focus fails with pending changes, the close is cancelled.
                         if (btnSave.Focus() && boolSave)
                         {
                             e.Cancel = SaveConfirmation();
@@ -118,6 +118,10 @@ namespace BrabeRix
                         else if (!boolSave)
                         {
                             e.Cancel = false;
+                        }
+                        else
+                        {
+                            e.Cancel = true;
                         }
                     }
                     else

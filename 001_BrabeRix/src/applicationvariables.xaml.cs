@@ -106,8 +106,7 @@ namespace BrabeRix
                 if (result == false)
                 {
                     // Prompts only when there is unsaved work and btnSave could take focus. With
-                    // unsaved work but no focus change, the close stays cancelled only if an
-                    // earlier handler set Cancel.
+                    // unsaved work but no focus change, the close is cancelled outside search mode.
                     if (btnSave.Focus() == true && boolSave == true)
                     {
                         e.Cancel = SaveConfirmation();
@@ -115,6 +114,10 @@ namespace BrabeRix
                     else if (boolSave == false)
                     {
                         e.Cancel = false;
+                    }
+                    else if (!boolSearch)
+                    {
+                        e.Cancel = true;
                     }
                 }
                 else

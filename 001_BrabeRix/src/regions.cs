@@ -134,7 +134,7 @@ namespace BrabeRix
                     {
                         // Moving focus to btnSave ends the cell edit and runs the text box's
                         // lost-focus validation. Focus returns false when validation keeps focus
-                        // in the cell, and then no confirmation is asked.
+                        // in the cell, and then closing with unsaved changes is cancelled.
                         if (btnSave.Focus() && boolSave)
                         {
                             e.Cancel = SaveConfirmation();
@@ -142,6 +142,10 @@ namespace BrabeRix
                         else if (!boolSave)
                         {
                             e.Cancel = false;
+                        }
+                        else
+                        {
+                            e.Cancel = true;
                         }
                     }
                     else
