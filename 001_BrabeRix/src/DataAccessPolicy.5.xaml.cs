@@ -348,10 +348,7 @@ namespace BrabeRix {
                                     }
                                 }
                             }
-                            // Here the typed code is not quote-doubled, unlike in the server
-                            // filter. A code containing an apostrophe can make Select throw, and
-                            // the catch then reports the exception and rejects the code.
-                            if (objDataTable.Rows.Count == 0 || objDataTable.Select("bu_id ='" + objGsTextBox.Text.Trim() + "'").Length == 0) {
+                            if (objDataTable.Rows.Count == 0 || objDataTable.Select("bu_id ='" + objGsTextBox.Text.Trim().Replace("'", "''") + "'").Length == 0) {
                                 objCommonFunctions.ShowInformationMessage("Invalid " + objGsTextBox.GsFieldName + " not allowed");
                                 objGsTextBox.SelectAll();
                                 boolNotActive = true;
@@ -386,7 +383,7 @@ namespace BrabeRix {
                             }
                             // Rejects the customer code when it is neither allowed on the server
                             // nor enabled among the unsaved rows.
-                            if (objDataTable.Rows.Count == 0 || objDataTable.Select("cus_id ='" + objGsTextBox.Text.Trim() + "'").Length == 0) {
+                            if (objDataTable.Rows.Count == 0 || objDataTable.Select("cus_id ='" + objGsTextBox.Text.Trim().Replace("'", "''") + "'").Length == 0) {
                                 objCommonFunctions.ShowInformationMessage("Invalid " + objGsTextBox.GsFieldName + " not allowed");
                                 objGsTextBox.SelectAll();
                                 boolNotActive = true;
@@ -419,7 +416,7 @@ namespace BrabeRix {
                             }
                             // Rejects the warehouse code when it is neither allowed on the server
                             // nor enabled among the unsaved rows.
-                            if (objDataTable.Rows.Count == 0 || objDataTable.Select("war_id ='" + objGsTextBox.Text.Trim() + "'").Length == 0) {
+                            if (objDataTable.Rows.Count == 0 || objDataTable.Select("war_id ='" + objGsTextBox.Text.Trim().Replace("'", "''") + "'").Length == 0) {
                                 objCommonFunctions.ShowInformationMessage("Invalid " + objGsTextBox.GsFieldName + " not allowed");
                                 objGsTextBox.SelectAll();
                                 boolNotActive = true;

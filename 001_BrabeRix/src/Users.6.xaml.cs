@@ -132,7 +132,7 @@ namespace BrabeRix
 
                                 // The entered BU must survive the merge. An empty result, or a
                                 // result without that bu_id, rejects it.
-                                if (objDataTable.Rows.Count == 0 || objDataTable.Select("bu_id ='" + objGsTextBox.Text.Trim() + "'").Length == 0)
+                                if (objDataTable.Rows.Count == 0 || objDataTable.Select("bu_id ='" + EscapeQuote(objGsTextBox.Text.Trim()) + "'").Length == 0)
                                 {
                                     objCommonFunctions.ShowInformationMessage("Invalid " + objGsTextBox.GsFieldName + " not allowed");
                                     objGsTextBox.SelectAll();
@@ -184,7 +184,7 @@ namespace BrabeRix
 
                                 // The entered customer must remain in the merged result to be
                                 // accepted.
-                                if (objDataTable.Rows.Count == 0 || objDataTable.Select("cus_id ='" + objGsTextBox.Text.Trim() + "'").Length == 0)
+                                if (objDataTable.Rows.Count == 0 || objDataTable.Select("cus_id ='" + EscapeQuote(objGsTextBox.Text.Trim()) + "'").Length == 0)
                                 {
                                     objCommonFunctions.ShowInformationMessage("Invalid " + objGsTextBox.GsFieldName + " not allowed");
                                     objGsTextBox.SelectAll();
@@ -232,7 +232,7 @@ namespace BrabeRix
 
                                 // The entered warehouse must remain in the merged result to be
                                 // accepted.
-                                if (objDataTable.Rows.Count == 0 || objDataTable.Select("war_id ='" + objGsTextBox.Text.Trim() + "'").Length == 0)
+                                if (objDataTable.Rows.Count == 0 || objDataTable.Select("war_id ='" + EscapeQuote(objGsTextBox.Text.Trim()) + "'").Length == 0)
                                 {
                                     objCommonFunctions.ShowInformationMessage("Invalid " + objGsTextBox.GsFieldName + " not allowed");
                                     objGsTextBox.SelectAll();
