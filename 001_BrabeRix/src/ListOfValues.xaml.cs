@@ -869,11 +869,12 @@ namespace BrabeRix
                                 if (objTableTem.Select("userId = '" + DR["userId"].ToString() + "' AND bu_id = '" + DR["bu_id"].ToString() + "'").Length == 0)
                                 {
                                     // appId is cleared on the imported copy of these rows before
-                                    // audit info is filled in.
-                                    DR["appId"] = "";
-                                    objCommonFunctions.FillAuditrialInfo(true, DR);
-                                    DR["DML_Indicator"] = "U";
+                                    // audit info is filled in; the caller's row is left as it was.
                                     objTableTem.ImportRow(DR);
+                                    DataRow DRImported = objTableTem.Rows[objTableTem.Rows.Count - 1];
+                                    DRImported["appId"] = "";
+                                    objCommonFunctions.FillAuditrialInfo(true, DRImported);
+                                    DRImported["DML_Indicator"] = "U";
                                 }
                             }
                             else if (objTableTem.Select("userId = '" + DR["userId"].ToString() + "' AND bu_id = '" + DR["bu_id"].ToString() + "'").Length > 0)
