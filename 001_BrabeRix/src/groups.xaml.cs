@@ -1058,6 +1058,7 @@ namespace BrabeRix
         {
             try
             {
+                int intSelectedIndexOnKeyDown = (sender as DataGrid).SelectedIndex;
                 if (e.Key == Key.Up)
                 {
                     // Moves up only when there is a row above. The move happens only if the
@@ -1075,6 +1076,11 @@ namespace BrabeRix
                         if ((e.Source == datagridGroup) && (e.Handled == false) && boolSave && (objDataTableUserGroups != null) && (objDataTableUserGroups.Select("DML_INDICATOR = 'U'").Length > 0))
                         {
                             e.Handled = this.SaveConfirmation();
+                            if (e.Handled)
+                            {
+                                (sender as DataGrid).SelectedIndex = intSelectedIndexOnKeyDown;
+                                objCommonFunctions.DataGridControlRetriveFocus(sender as DataGrid, objFrameworkElementCurrent);
+                            }
                         }
                     }
                 }
@@ -1095,6 +1101,11 @@ namespace BrabeRix
                         if ((e.Source == datagridGroup) && (e.Handled == false) && boolSave && (objDataTableUserGroups != null) && (objDataTableUserGroups.Select("DML_INDICATOR = 'U'").Length > 0))
                         {
                             e.Handled = this.SaveConfirmation();
+                            if (e.Handled)
+                            {
+                                (sender as DataGrid).SelectedIndex = intSelectedIndexOnKeyDown;
+                                objCommonFunctions.DataGridControlRetriveFocus(sender as DataGrid, objFrameworkElementCurrent);
+                            }
                         }
                     }
                 }
