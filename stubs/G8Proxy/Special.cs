@@ -288,6 +288,6 @@ namespace Evtaren.G8Proxy.Server
 
 namespace Evtaren.G8Proxy.Server.Lib
 {
-    // Only the namespace is used by the client (a using in DataAccessPolicy.7.xaml.cs).
+    // Only the namespace is used by the client (a using in DataAccessPolicy.HeaderCheckBoxes.cs).
     internal static class NamespaceAnchor { }
 }

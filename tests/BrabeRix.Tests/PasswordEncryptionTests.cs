@@ -7,7 +7,7 @@ namespace BrabeRix.Tests
 {
     public class PasswordEncryptionTests
     {
-        // The algorithm and key of each place that writes a password: P41_Users, Users.2, Users.xaml.cs, ImpersonativeSetting.
+        // The algorithm and key of each place that writes a password: Users.ButtonEvents.cs, Users.GridEvents.cs, Users.xaml.cs, ImpersonativeSetting.
         [Theory]
         [InlineData(enumEncryptionAlgorithm.TripleDES, "ENCRYPTION_KEY_PLACEHOLDER")]
         [InlineData(enumEncryptionAlgorithm.DES, "CHANGEME")]
@@ -22,7 +22,7 @@ namespace BrabeRix.Tests
             Assert.Equal("s3cret pässword", new clsDecrypt().Decrypt(stored));
         }
 
-        // Users.2 shows a stored password that does not end in "DES" as it is; the decrypt call reads it back alike.
+        // Users.GridEvents.cs shows a stored password that does not end in "DES" as it is; the decrypt call reads it back alike.
         [Fact]
         public void PasswordStoredPlainIsReadBackAsItIs()
         {
