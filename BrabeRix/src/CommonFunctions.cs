@@ -1805,7 +1805,7 @@ namespace BrabeRix
                                     // the Extend flag says.
                                     if (dataRow["Width"].ToString() == "1")
                                     {
-                                        objGsDataGridTemplateColumn.Width = new DataGridLength(Convert.ToDouble(75));
+                                        objGsDataGridTemplateColumn.Width = new DataGridLength(75);
                                     }
                                     else
                                     {

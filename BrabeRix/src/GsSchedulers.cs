@@ -1062,9 +1062,8 @@ namespace BrabeRix
                     {
                         DataRow objDataRow = (objDataGridCurrent.SelectedItem as DataRowView).Row;
                         // The check box follows delmark: checked means deleted, so the value is
-                        // set to Y; unchecked sets N. The doubled
-                        // IsChecked test has the same result as a single test.
-                        objDataRow["delmark"] = ((bool)(e.OriginalSource as GsCheckBox).IsChecked && (bool)(e.OriginalSource as GsCheckBox).IsChecked) ? "Y" : "N";
+                        // set to Y; unchecked sets N.
+                        objDataRow["delmark"] = (bool)(e.OriginalSource as GsCheckBox).IsChecked ? "Y" : "N";
                         // The update flag is raised before SetDMLIndicator so that the click
                         // counts as a user edit and boolSave is set.
                         GsControlUpdated.boolUpdate = true;

@@ -1143,7 +1143,7 @@ namespace BrabeRix
 
                     if (e.OriginalSource is UserControls.GsCheckBox && (objDataGridCurrent.SelectedItem is DataRowView))
                     {
-                        (objDataGridCurrent.SelectedItem as DataRowView).Row["delmark"] = (e.OriginalSource as UserControls.GsCheckBox).IsChecked.GetValueOrDefault() && (e.OriginalSource as UserControls.GsCheckBox).IsChecked.HasValue ? "Y" : "N";
+                        (objDataGridCurrent.SelectedItem as DataRowView).Row["delmark"] = (e.OriginalSource as UserControls.GsCheckBox).IsChecked.GetValueOrDefault() ? "Y" : "N";
                         UserControls.GsControlUpdated.boolUpdate = true;
                         SetDMLIndicator((objDataGridCurrent.SelectedItem as DataRowView).Row);
                     }

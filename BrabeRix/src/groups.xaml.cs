@@ -1172,7 +1172,7 @@ namespace BrabeRix
                         }
                         if ((e.OriginalSource is GsCheckBox) && (objDataGridCurrent.SelectedItem is DataRowView))
                         {
-                            ((DataRowView)objDataGridCurrent.SelectedItem).Row["delmark"] = ((GsCheckBox)(e.OriginalSource as GsCheckBox)).IsChecked == true ? "Y" : "N";
+                            ((DataRowView)objDataGridCurrent.SelectedItem).Row["delmark"] = (e.OriginalSource as GsCheckBox).IsChecked == true ? "Y" : "N";
                             GsControlUpdated.boolUpdate = true;
                             SetDMLIndicator(((DataRowView)objDataGridCurrent.SelectedItem).Row);
                         }
