@@ -331,16 +331,14 @@ namespace BrabeRix {
                                 foreach (System.Data.DataRow objDataRow in objDataRows) {
                                     if (objDataRow["accessRights"].ToString() == "Enabled") {
                                         if (objDataTable.Select("userId = '" + objDataRow["userId"].ToString() + "' AND bu_id = '" + objDataRow["bu_id"].ToString() + "'").Length == 0) {
-                                            // Works on a copy, not the grid row itself: appId is
-                                            // blanked and the audit fields are set before the row
-                                            // is imported.
-                                            System.Data.DataTable objDataTableCopy = objDataRow.Table.Clone();
-                                            objDataTableCopy.ImportRow(objDataRow);
-                                            System.Data.DataRow objDataRowCopy = objDataTableCopy.Rows[0];
-                                            objDataRowCopy["appId"] = "";
-                                            objCommonFunctions.FillAuditrialInfo(true, objDataRowCopy);
-                                            objDataRowCopy["DML_Indicator"] = "U";
-                                            objDataTable.ImportRow(objDataRowCopy);
+                                            // Works on the imported copy, not the grid row
+                                            // itself: appId is blanked and the audit fields are
+                                            // set after the row is imported.
+                                            objDataTable.ImportRow(objDataRow);
+                                            System.Data.DataRow objDataRowImported = objDataTable.Rows[objDataTable.Rows.Count - 1];
+                                            objDataRowImported["appId"] = "";
+                                            objCommonFunctions.FillAuditrialInfo(true, objDataRowImported);
+                                            objDataRowImported["DML_Indicator"] = "U";
                                         }
                                     }
                                     else if (objDataTable.Select("userId = '" + objDataRow["userId"].ToString() + "' AND bu_id = '" + objDataRow["bu_id"].ToString() + "'").Length > 0) {
