@@ -1327,10 +1327,7 @@ namespace BrabeRix
                     intCurrentDataGridRow = datagridUserGroup.SelectedIndex;
                     objDataTableOrganization = null;
                 }
-                // The search receives neither the paging range, the sort column nor the search
-                // expression, so these fields take part in it only as far as BusinessOrganization
-                // reads them itself.
-                objDataTableOrganization = objBusinessOrganization.Search("N", out stringStatus, out stringResult);
+                objDataTableOrganization = objBusinessOrganization.Search(stringExpression, stringShortingColumn + stringShortingOrder, intRecordFrom, intRecordTo, out intTotalRecord, out stringStatus, out stringResult);
 
                 if (stringStatus == "SUCCESS")
                 {

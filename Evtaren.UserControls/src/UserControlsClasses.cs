@@ -145,7 +145,7 @@ namespace Evtaren.UserControls
                 DateTime dt = (DateTime)value;
                 // LongDatePattern carries the combined pattern, and Convert formats with it. For
                 // example, "dd/MM/yyyy" and "HH:mm" give "dd/MM/yyyy HH:mm", shown as "05/03/2020
-                // 14:30".
+                // 14:30". With no shared pattern the culture's general date and time ("G") is used.
                 if (DateTimeValueConverter.stringDateFormat != "")
                 {
                     dateFormat.LongDatePattern = DateTimeValueConverter.stringDateFormat + " " + DateTimeValueConverter.stringTimeFormat;
@@ -154,7 +154,7 @@ namespace Evtaren.UserControls
                     dateFormat.AMDesignator = DateTimeValueConverter.stringAMSymbol;
                     dateFormat.PMDesignator = DateTimeValueConverter.stringPMSymbol;
                 }
-                return dt.ToString(dateFormat.LongDatePattern, dateFormat);
+                return dt.ToString(DateTimeValueConverter.stringDateFormat != "" ? dateFormat.LongDatePattern : "G", dateFormat);
             }
             else
             {
@@ -197,7 +197,7 @@ namespace Evtaren.UserControls
                     return DateTime.Parse((string)value, dateFormat);
                 else
                 {
-                    return ((DateTime)value).ToString(dateFormat.LongDatePattern, dateFormat);
+                    return ((DateTime)value).ToString(DateTimeValueConverter.stringDateFormat != "" ? dateFormat.LongDatePattern : "G", dateFormat);
                 }
             }
             else

@@ -16,6 +16,7 @@ namespace Evtaren.G8Proxy.Server
     {
         public BusinessOrganization(string[] s) : base(s, "BusinessOrganization") { }
         public DataTable Search(string delmark, out string status, out string[] result) => SearchAll(delmark, out status, out result);
+        public DataTable Search(string filter, string sort, int from, int to, out int total, out string status, out string[] result) => Query("", filter, sort, from, to, out total, out status, out result);
         public bool Save(DataTable table, out string status, out string[] result) => Store(table, out status, out result, null);
     }
 
