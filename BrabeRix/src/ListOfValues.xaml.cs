@@ -918,9 +918,10 @@ namespace BrabeRix
                                 if (objTableTem.Select("userId = '" + DR["userId"].ToString() + "' AND BeId = '" + DR["BeId"].ToString() + "' AND cus_id ='" + DR["cus_id"].ToString()
                                     + "'").Length == 0)
                                 {
-                                    objCommonFunctions.FillAuditrialInfo(true, DR);
-                                    DR["DML_Indicator"] = "U";
                                     objTableTem.ImportRow(DR);
+                                    DataRow DRImported = objTableTem.Rows[objTableTem.Rows.Count - 1];
+                                    objCommonFunctions.FillAuditrialInfo(true, DRImported);
+                                    DRImported["DML_Indicator"] = "U";
                                 }
                             }
                             else if (objTableTem.Select("userId = '" + DR["userId"].ToString() + "' AND BeId = '" + DR["BeId"].ToString() + "' AND cus_id ='" + DR["cus_id"].ToString()
@@ -965,9 +966,10 @@ namespace BrabeRix
                                 if (objTableTem.Select("userId = '" + DR["userId"].ToString() + "' AND BeId = '" + DR["BeId"].ToString() + "' AND war_id ='" + DR["war_id"].ToString()
                                     + "'").Length == 0)
                                 {
-                                    objCommonFunctions.FillAuditrialInfo(true, DR);
-                                    DR["DML_Indicator"] = "U";
                                     objTableTem.ImportRow(DR);
+                                    DataRow DRImported = objTableTem.Rows[objTableTem.Rows.Count - 1];
+                                    objCommonFunctions.FillAuditrialInfo(true, DRImported);
+                                    DRImported["DML_Indicator"] = "U";
                                 }
                             }
                             else if (objTableTem.Select("userId = '" + DR["userId"].ToString() + "' AND BeId = '" + DR["BeId"].ToString() + "' AND war_id ='" + DR["war_id"].ToString()

@@ -3488,8 +3488,8 @@ namespace BrabeRix
         private bool SaveConfirmation()
         {
             // Returns true when the caller must stop: after a Yes whose save left changes pending,
-            // after Cancel, or on an exception. No discards local changes in the report, column
-            // and argument tables, selects the first row and lets the caller go on.
+            // after Cancel, or on an exception. No discards local changes in the report, column,
+            // column style and argument tables, selects the first row and lets the caller go on.
             try
             {
                 objMessageBoxResult = CommonFunctions.ShowConfirmMessage();
@@ -3516,6 +3516,10 @@ namespace BrabeRix
                     if (objDataTableRTA != null)
                     {
                         objDataTableRTA.RejectChanges();
+                    }
+                    if (objDataTableUserSettingStyle != null)
+                    {
+                        objDataTableUserSettingStyle.RejectChanges();
                     }
                     objDataGridCurrent.SelectedIndex = 0;
                     boolSave = false;

@@ -201,10 +201,13 @@ namespace BrabeRix
                 if (boolSearch == false && btnNew.Focus() == true)
                 {
                     // The new settings row takes the selected application's appId as its id
-                    // through the column default. AcceptChanges runs before InsertNew so earlier
-                    // pending changes do not mix with the insert.
+                    // through the column default. AcceptChanges runs before InsertNew only when
+                    // no edit is pending, so a No at the save prompt can still reject earlier edits.
                     objDataTableSystemVariables.Columns["id"].DefaultValue = ((DataRowView)datagridApplicationVariables.SelectedItem).Row["appId"].ToString();
-                    objDataTableSystemVariables.AcceptChanges();
+                    if (boolSave == false)
+                    {
+                        objDataTableSystemVariables.AcceptChanges();
+                    }
                     objCommonFunctions.InsertNew(objDataTableSystemVariables, datagridSystemVariables);
                 }
             }
